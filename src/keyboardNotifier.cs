@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns axis input (keys or gamepad) into single OnKey events, one for each push past the
+/// deadzone.
+/// </summary>
+public class keyboardNotifier : MonoBehaviour {
+  public GameObject[] objectsToNotify;
+  public GameObject[] onlyReturn;
+  public float deadzone = 0.4f;
+  int verticalState;
+  int horizontalState;
+  float temp;
+
+  void Update () {
+    checkAxis("Vertical",ref verticalState,KeyCode.DownArrow,KeyCode.UpArrow);
+    // Horizontal is checked only while vertical is centred, so a diagonal push moves only
+    // vertically.
+    if (verticalState == 0) {
+      checkAxis("Horizontal",ref horizontalState,KeyCode.LeftArrow,KeyCode.RightArrow);
+    }
+    // Fires on key release, not press; JoystickButton0 counts as Return.
+    if (Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.JoystickButton0)) {
+      notify(KeyCode.Return);
+      notifyReturn();
+    }
+  }
+
+  void checkAxis (string axisName, ref int state, KeyCode negativeButton, KeyCode positiveButton) {
+    temp = Input.GetAxisRaw(axisName);
+    // State blocks repeats: the event fires once and the axis must come back inside the deadzone
+    // before it fires again.
+    if (temp < -deadzone && state!= -1) {
+      state = -1;
+      notify(negativeButton);
+    } else if (temp > deadzone && state != 1) {
+      state = 1;
+      notify(positiveButton);
+    } else if (temp >= -deadzone && temp <= deadzone) {
+      state = 0;
+    }
+  }
+
+  void notify (KeyCode key) {
+    foreach (GameObject obj in objectsToNotify) {
+      if (obj.activeSelf) {
+        obj.SendMessage("OnKey",key,SendMessageOptions.DontRequireReceiver);
+      }
+    }
+  }
+
+  void notifyReturn () {
+    foreach (GameObject obj in onlyReturn) {
+      if (obj != null && obj.activeSelf) {
+        obj.SendMessage("OnKey",KeyCode.Return,SendMessageOptions.DontRequireReceiver);
+      }
+    }
+  }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class playVoice : MonoBehaviour {
+	public AudioClip voice;
+
+	void OnTriggerEnter(Collider other){
+
+		int otherLayer = other.gameObject.layer;
+		if (otherLayer == 9) {
+			SoundMixer.TheInstance.playClip(voice);
+			
+		} 
+	}
+}
