@@ -49,7 +49,7 @@ public class themeSelectKeyboardControl : MonoBehaviour {
 	void OnEnable(){
 		refreshVerticalEnabled ();
 		if (!keyboardControlImprove.isMobile || keyboardControlImprove.isControllerConnected) {
-			currentHorizontal = CrossLevelVariables.instance.mode == levelType.ENDLESS ? endlessIndex : levelsIndex;
+			currentHorizontal = CrossLevelVariables.instance.mode == CrossLevelVariables.gameMode.endless ? endlessIndex : levelsIndex;
 			setSelectedHorizontal (horizontalButtons[currentHorizontal], true);
 		foreach (GameObject obj in backDisable) {
 			obj.SetActive (true);

@@ -1,0 +1,25 @@
+// Replaces NGUI: UISlider, a 0..1 value that runs its onChange list when it changes (a small working replacement, not the library).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UISlider : MonoBehaviour {
+
+	// The slider whose onChange list is running.
+	public static UISlider current;
+
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	float mValue = 1f;
+
+	public float value {
+		get { return mValue; }
+		set {
+			float v = Mathf.Clamp01(value);
+			if (v == mValue) return;
+			mValue = v;
+			UISlider before = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = before;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: AudioListener (global volume and pause)
+namespace UnityEngine {
+	public sealed class AudioListener : Behaviour {
+		public static float volume = 1f;
+		public static bool pause;
+	}
+}

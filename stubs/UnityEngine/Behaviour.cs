@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine: Behaviour (enabled state)
+namespace UnityEngine {
+	public class Behaviour : Component {
+		internal bool m_Enabled = true;
+
+		public bool enabled {
+			get { return m_Enabled; }
+			set {
+				if (m_Enabled == value) return;
+				m_Enabled = value;
+				Engine.EnabledChanged(this);
+			}
+		}
+		public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
+		internal override bool lifecycleEnabled { get { return m_Enabled; } }
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: WaitForSeconds (scaled simulated time)
+namespace UnityEngine {
+	public sealed class WaitForSeconds : YieldInstruction {
+		internal float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+}
