@@ -30,6 +30,8 @@ public class LevelPrefabs {
 		mf.speed = 40;
 		mf.poolAfterComplete = true;
 
+		// The death ray: a beam growing down its column from behind the camera, dissolving what
+		// stands in it (shield-collider layer); it is taken back two seconds after it fired.
 		deathRayBeam = Template("DeathRayBeam");
 		Grow grow = Add<Grow>(deathRayBeam);
 		grow.vector = Vector3.forward;
@@ -37,13 +39,11 @@ public class LevelPrefabs {
 		grow.maximum = 80;
 		Add<resetScaleOnEnable>(deathRayBeam);
 		DisappearWhenFar rayFar = Add<DisappearWhenFar>(deathRayBeam);
-		rayFar.destroyDistance = 4;
+		rayFar.destroyDistance = 0;
 		rayFar.poolAfterComplete = true;
 		GameObject beam = Obj("Beam", deathRayBeam);
 		Mesh(beam, mats.deathRay);
-		Box(beam, new Vector3(0.3f, 0.3f, 1), new Vector3(0, 0, 0.5f), obstacleLayer);
-		GameObject burn = Obj("Burn", deathRayBeam);
-		Box(burn, new Vector3(0.6f, 1, 1), new Vector3(0, 0, 0.5f), shieldLayer);
+		Box(beam, new Vector3(0.6f, 1, 1), new Vector3(0, 0, 0.5f), shieldLayer);
 
 		Tiles();
 		Checkpoints();
