@@ -365,7 +365,6 @@ namespace UnityEngine {
 				Coroutines.Process();
 				RunPhase(2);
 				ProcessDestroyQueue();
-				PlayerPrefs.Flush();
 				Compact();
 			} finally {
 				inFrame = false;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: PlayerPrefs, kept in <persistentDataPath>/PlayerPrefs.txt
-// (written by Save, at the end of each frame when changed, on Quit and on Simulation.Reset)
+// (written by Save, on Quit and on Simulation.Reset)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
