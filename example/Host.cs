@@ -7,21 +7,6 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The host's options (from the command line, or set by a test).
-/// </summary>
-public class HostOptions {
-	public RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
-	public bool steam = true;
-	// Persistent data path (PlayerPrefs, save data, cloud files).
-	public string dataDir = "data";
-	// Difficulty and story level a run scene starts with, when it is the first scene.
-	public string difficulty;
-	public int level = -1;
-	// Theme of the first scene when it is a run scene (taken from the scene name).
-	public string theme;
-}
-
-/// <summary>
 /// Does the engine's part: builds the scenes the game loads, runs frames at a fixed step and feeds
 /// them the input of a script. Output goes to the console.
 /// </summary>
@@ -418,12 +403,8 @@ public partial class Host {
 		StringBuilder sb = new StringBuilder("status: scene=" + sceneName);
 		sb.Append(" row=" + mp.Row + " column=" + mp.Column);
 		sb.Append(" speed=" + mp.Speed.ToString("0.##", inv));
-		if (us != null) {
-			sb.Append(" score=" + us.currentScore + " multiplier=" + us.currentMultiplier + " ships=" + us.shipsLeft);
-		}
-		if (gc != null) {
-			sb.Append(" rows=" + gc.totRows);
-		}
+		sb.Append(" score=" + us.currentScore + " multiplier=" + us.currentMultiplier + " ships=" + us.shipsLeft);
+		sb.Append(" rows=" + gc.totRows);
 		sb.Append(" state=" + (state.Count > 0 ? string.Join(",", state.ToArray()) : "none"));
 		sb.Append(" powerups=" + (powerUps.Count > 0 ? string.Join(",", powerUps.ToArray()) : "none"));
 		Console.WriteLine(sb.ToString());

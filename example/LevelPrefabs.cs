@@ -38,9 +38,7 @@ public class LevelPrefabs {
 		grow.speed = 1;
 		grow.maximum = 80;
 		Add<resetScaleOnEnable>(deathRayBeam);
-		DisappearWhenFar rayFar = Add<DisappearWhenFar>(deathRayBeam);
-		rayFar.destroyDistance = 0;
-		rayFar.poolAfterComplete = true;
+		PoolWhenFar(deathRayBeam, 0);
 		GameObject beam = Obj("Beam", deathRayBeam);
 		Mesh(beam, mats.deathRay);
 		Box(beam, new Vector3(0.6f, 1, 1), new Vector3(0, 0, 0.5f), shieldLayer);
@@ -101,6 +99,16 @@ public class LevelPrefabs {
 		return b;
 	}
 
+	/// <summary>
+	/// The static obstacle block of a tile that LowerObstacles sinks.
+	/// </summary>
+	GameObject StaticBlock(GameObject tile, Material mat) {
+		Add<LowerObstacles>(tile);
+		GameObject b = Block(tile, "Block", mat);
+		Add<StaticObstacle>(b);
+		return b;
+	}
+
 	void Tiles() {
 		ground = Tile("GroundTile");
 		Add<FlipOnAxis>(ground);
@@ -112,22 +120,13 @@ public class LevelPrefabs {
 		Add<FillHoles>(hole);
 
 		obstacle = Tile("ObstacleTile");
-		Add<LowerObstacles>(obstacle);
-		GameObject block = Block(obstacle, "Block", mats.obstacles[0]);
-		Add<StaticObstacle>(block);
-		Add<SetRandomMeshAndMaterial>(block);
+		Add<SetRandomMeshAndMaterial>(StaticBlock(obstacle, mats.obstacles[0]));
 
 		minimalObstacle = Tile("MinimalObstacleTile");
-		Add<LowerObstacles>(minimalObstacle);
-		GameObject mblock = Block(minimalObstacle, "Block", mats.obstacles[0]);
-		Add<StaticObstacle>(mblock);
-		Add<SetRandomObstacleMaterialMinimal>(mblock);
+		Add<SetRandomObstacleMaterialMinimal>(StaticBlock(minimalObstacle, mats.obstacles[0]));
 
 		fixedObstacle = Tile("FixedObstacleTile");
-		Add<LowerObstacles>(fixedObstacle);
-		GameObject fblock = Block(fixedObstacle, "Block", mats.obstacles[1]);
-		Add<StaticObstacle>(fblock);
-		Add<SetFixedMaterialFromDifficulty>(fblock).materialIndex = 1;
+		Add<SetFixedMaterialFromDifficulty>(StaticBlock(fixedObstacle, mats.obstacles[1])).materialIndex = 1;
 
 		rollingBall = Tile("RollingBallTile");
 		GameObject ball = Block(rollingBall, "Ball", mats.ball);
@@ -225,23 +224,30 @@ public class LevelPrefabs {
 	}
 
 	void Checkpoints() {
-		checkpoint = Template("Checkpoint");
-		Mesh(checkpoint, mats.checkpoint);
-		Box(checkpoint, new Vector3(9, 2, 0.2f), new Vector3(0, 0.5f, 0), 0);
-		Add<FadeInCheckpoint>(checkpoint);
+		checkpoint = Line("Checkpoint", mats.checkpoint);
 		Add<SpeedUpTrigger>(checkpoint).boostSoundClip = Clip("Run/sfx_boost");
-		DisappearWhenFar cf = Add<DisappearWhenFar>(checkpoint);
-		cf.destroyDistance = 4;
-		cf.poolAfterComplete = true;
+		PoolWhenFar(checkpoint, 4);
 
-		finishLine = Template("FinishLine");
-		Mesh(finishLine, mats.finish);
-		Box(finishLine, new Vector3(9, 2, 0.2f), new Vector3(0, 0.5f, 0), 0);
-		Add<FadeInCheckpoint>(finishLine);
+		finishLine = Line("FinishLine", mats.finish);
 		Add<EndLevelTrigger>(finishLine).soundEffect = Clip("Run/sfx_finish");
-		DisappearWhenFar ff = Add<DisappearWhenFar>(finishLine);
-		ff.destroyDistance = 90;
-		ff.poolAfterComplete = true;
+		PoolWhenFar(finishLine, 90);
+	}
+
+	/// <summary>
+	/// A line across the track that fades in.
+	/// </summary>
+	GameObject Line(string name, Material mat) {
+		GameObject l = Template(name);
+		Mesh(l, mat);
+		Box(l, new Vector3(9, 2, 0.2f), new Vector3(0, 0.5f, 0), 0);
+		Add<FadeInCheckpoint>(l);
+		return l;
+	}
+
+	static void PoolWhenFar(GameObject go, float distance) {
+		DisappearWhenFar df = Add<DisappearWhenFar>(go);
+		df.destroyDistance = distance;
+		df.poolAfterComplete = true;
 	}
 
 	void Cylinders() {
@@ -252,9 +258,7 @@ public class LevelPrefabs {
 	GameObject TunnelPiece(string name, Material mat, bool toroid) {
 		GameObject c = Template(name);
 		Mesh(c, mat);
-		DisappearWhenFar df = Add<DisappearWhenFar>(c);
-		df.destroyDistance = 40;
-		df.poolAfterComplete = true;
+		PoolWhenFar(c, 40);
 		if (toroid) {
 			GameObject t = Obj("Toroide", c);
 			Mesh(t, mats.toroide);
@@ -294,14 +298,12 @@ public class LevelPrefabs {
 		Add<TrailRenderer>(victoryTrail).enabled = false;
 
 		GameObject shield = Obj("Shield", s);
-		PlayerShield ps = Add<PlayerShield>(shield);
-		ps.shieldRenderer = Mesh(shield, mats.shield);
-		ps.fadeMaterial = mats.shield;
+		Add<PlayerShield>(shield);
+		Mesh(shield, mats.shield);
 
 		GameObject ghost = Obj("Ghost", s);
 		PlayerGhostShip pg = Add<PlayerGhostShip>(ghost);
-		pg.ghostRenderer = Mesh(ghost, mats.ghost);
-		pg.fadeMaterial = mats.ghost;
+		Mesh(ghost, mats.ghost);
 		pg.shipRenderers = new Renderer[] { hull };
 
 		PlayerInvulnerability pi = Add<PlayerInvulnerability>(Obj("Invulnerability", s));
@@ -325,8 +327,8 @@ public class LevelPrefabs {
 		// is not reported as a hit of the ship.
 		GameObject sphere = Obj("EnergySphere", s);
 		PlayerEnergySphere pes = Add<PlayerEnergySphere>(sphere);
-		pes.sphereRenderer = Mesh(sphere, mats.sphere);
-		pes.sphereCollider = Box(sphere, new Vector3(1.6f, 1.6f, 2.4f), new Vector3(0, 0, 0.4f), shieldLayer);
+		Mesh(sphere, mats.sphere);
+		Box(sphere, new Vector3(1.6f, 1.6f, 2.4f), new Vector3(0, 0, 0.4f), shieldLayer);
 		pes.mainMaterial = mats.sphere;
 		pes.fadeMaterial = mats.sphereFade;
 		Add<Rigidbody>(sphere).isKinematic = true;

@@ -9,10 +9,8 @@ using static SceneKit;
 public static class LevelScene {
 
 	// Layers of the run (the numbers the scripts compare).
-	public const int obstacleLayer = 8, playerLayer = 9, dissolvedLayer = 10, platformLayer = 11,
-		holeLayer = 12, ghostBlockLayer = 13, shieldLayer = 18;
-
-	public static readonly string[] difficulties = { "easy", "medium", "hard", "extreme" };
+	public const int obstacleLayer = 8, playerLayer = 9, platformLayer = 11, holeLayer = 12,
+		ghostBlockLayer = 13, shieldLayer = 18;
 
 	public static void Build(Host host, string theme, bool story) {
 		Persistent(host);
@@ -102,7 +100,6 @@ public static class LevelScene {
 		ns.submitScoreURL = host.scoreServerUrl + "submit";
 		ns.gameStatsURL = host.scoreServerUrl + "stats";
 		ns.useExternalService = !host.isDesktop;
-		ns.numOfTopScores = 10;
 		ns.topScoresBoard = screens.topScores;
 		ns.enterNameWindow = screens.enterName;
 		ns.nameInput = screens.nameInput;
@@ -233,7 +230,6 @@ public static class LevelScene {
 		DifficultyManager dm = Add<DifficultyManager>(go);
 		// The minimal theme draws its tiles as a checkerboard.
 		dm.flipOddTiles = theme == "minimal";
-		dm.canInvertPatterns = true;
 		dm.settings = new DifficultySettings[4];
 
 		float[] startSpeed = { 8, 10, 12, 14 };
@@ -251,14 +247,12 @@ public static class LevelScene {
 			s.scoreMultiplier = factor[d];
 			s.scoreMultiplierDist = multiplierDist[d];
 			s.powerUpDist = powerUpDist[d];
-			s.rowWidth = 9;
 			s.patterns = Texts("Patterns/", PatternNames(name));
 			s.storyLevels = StoryLevels(name);
 			// Every power-up tile (see LevelPrefabs.Definitions); '7' is the multiplier.
 			s.bonusCodes = "abcdefghijkl";
 			if (d == 0) {
 				// One looping song entered at its next entry point on each start.
-				s.introSong = null;
 				s.songs = new AudioClip[] { Clip("Run/song_a") };
 				s.songEntryPoints = new float[] { 0, 1.5f };
 			} else {
@@ -313,7 +307,7 @@ public static class LevelScene {
 		return l.ToArray();
 	}
 
-	public static Mesh NewMesh(string name) {
+	static Mesh NewMesh(string name) {
 		Mesh m = new Mesh();
 		m.name = name;
 		return m;

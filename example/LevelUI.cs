@@ -57,16 +57,11 @@ public class LevelUI {
 		whiteFlash.SetActive(false);
 
 		pause = Obj("PauseMenu", ui);
-		ButtonPair resume = ActionButton("Resume", pause, "Resume");
-		resume.action.ActionUnpauseGame = true;
-		ButtonPair restart = ActionButton("Restart", pause, "Restart");
-		restart.action.ActionQuickRestartLevel = true;
-		ButtonPair reload = ActionButton("Reload", pause, "Reload");
-		reload.action.ActionReloadScene = true;
-		ButtonPair back = ActionButton("PauseMenuBack", pause, "Menu");
-		back.action.ActionChangeLevel = "menu";
 		// Arrow keys and the gamepad move between the buttons.
-		Column(resume.button, restart.button, reload.button, back.button);
+		Column(ActionButton("Resume", pause, "Resume", a => a.ActionUnpauseGame = true),
+			ActionButton("Restart", pause, "Restart", a => a.ActionQuickRestartLevel = true),
+			ActionButton("Reload", pause, "Reload", a => a.ActionReloadScene = true),
+			MenuButton("PauseMenuBack", pause));
 		pause.SetActive(false);
 
 		victory = Obj("VictoryScreen", ui);
@@ -76,33 +71,13 @@ public class LevelUI {
 			sm.starSprites[i] = Add<VictoryStar>(Sprite("Star" + (i + 1), victory, "star").gameObject);
 		}
 		sm.scoreLabel = Label("VictoryScore", victory, "0");
-		ButtonPair next = ActionButton("NextLevel", victory, "NextLevel");
-		next.action.ActionNextLevel = true;
-		sm.nextLevelButton = next.button;
-		ButtonPair vRetry = ActionButton("VictoryRetry", victory, "Retry");
-		vRetry.action.ActionReloadScene = true;
-		ButtonPair vMenu = ActionButton("VictoryMenu", victory, "Menu");
-		vMenu.action.ActionChangeLevel = "menu";
-		Row(next.button, vRetry.button, vMenu.button);
+		sm.nextLevelButton = ActionButton("NextLevel", victory, "NextLevel", a => a.ActionNextLevel = true);
+		Row(sm.nextLevelButton, ActionButton("VictoryRetry", victory, "Retry", a => a.ActionReloadScene = true),
+			MenuButton("VictoryMenu", victory));
 		victory.SetActive(false);
 
-		gameOver = Obj("GameOverScreen", ui);
-		Label("GameOverTitle", gameOver, "Game Over", "GameOver");
-		ButtonPair goRetry = ActionButton("GameOverRetry", gameOver, "Retry");
-		goRetry.action.ActionReloadScene = true;
-		ButtonPair goMenu = ActionButton("GameOverMenu", gameOver, "Menu");
-		goMenu.action.ActionChangeLevel = "menu";
-		Row(goRetry.button, goMenu.button);
-		gameOver.SetActive(false);
-
-		endOfDemo = Obj("EndOfDemoScreen", ui);
-		Label("EndOfDemoTitle", endOfDemo, "End of demo", "EndOfDemo");
-		ButtonPair buy = ActionButton("EndOfDemoBuy", endOfDemo, "Buy");
-		buy.action.ActionBuyTheme = true;
-		ButtonPair demoMenu = ActionButton("EndOfDemoMenu", endOfDemo, "Menu");
-		demoMenu.action.ActionChangeLevel = "menu";
-		Row(buy.button, demoMenu.button);
-		endOfDemo.SetActive(false);
+		gameOver = EndScreen("GameOver", ui, "Game Over", "Retry", a => a.ActionReloadScene = true);
+		endOfDemo = EndScreen("EndOfDemo", ui, "End of demo", "Buy", a => a.ActionBuyTheme = true);
 
 		localScores = Obj("LocalScoresScreen", ui);
 		LocalScoresWindow lsw = Add<LocalScoresWindow>(localScores);
@@ -138,16 +113,26 @@ public class LevelUI {
 		enterName.SetActive(false);
 	}
 
-	public struct ButtonPair {
-		public UIButton button;
-		public ButtonAction action;
+	static UIButton ActionButton(string name, GameObject parent, string key, System.Action<ButtonAction> set) {
+		UIButton b = Button(name, parent, key);
+		set(Add<ButtonAction>(b.gameObject));
+		return b;
 	}
 
-	static ButtonPair ActionButton(string name, GameObject parent, string key) {
-		ButtonPair p;
-		p.button = Button(name, parent, key);
-		p.action = Add<ButtonAction>(p.button.gameObject);
-		return p;
+	static UIButton MenuButton(string name, GameObject parent) {
+		return ActionButton(name, parent, "Menu", a => a.ActionChangeLevel = "menu");
+	}
+
+	/// <summary>
+	/// A hidden end screen NAMEScreen: its title (language key NAME), then a button doing `set` and
+	/// the menu button in a row.
+	/// </summary>
+	static GameObject EndScreen(string name, GameObject ui, string title, string buttonKey, System.Action<ButtonAction> set) {
+		GameObject screen = Obj(name + "Screen", ui);
+		Label(name + "Title", screen, title, name);
+		Row(ActionButton(name + buttonKey, screen, buttonKey, set), MenuButton(name + "Menu", screen));
+		screen.SetActive(false);
+		return screen;
 	}
 
 	public void Wire(MovePlayer mp) {

@@ -27,18 +27,8 @@ public partial class MenuScene {
 		Column(musicSlider, sfxSlider);
 
 		GameObject graphics = Obj("PageGraphics", pages);
-		UIToggle effects = Toggle("EffectsToggle", graphics, "additionalEffects", "additionalEffects", true);
-		AdditionalEffectsToggle aet = Add<AdditionalEffectsToggle>(effects.gameObject);
-		aet.keyName = "additionalEffects";
-		aet.defaultValue = true;
-		// A click flips it through the game's own method (which saves and applies it).
-		OnClick(MakeButton(effects.gameObject), aet, "toggleValue");
-		UIToggle vsync = Toggle("VSyncToggle", graphics, "vsync", "vsync", true);
-		VSyncToggle vt = Add<VSyncToggle>(vsync.gameObject);
-		vt.keyName = "vsync";
-		vt.defaultValue = true;
-		OnClick(MakeButton(vsync.gameObject), vt, "toggleValue");
-		Column(effects, vsync);
+		UIToggle effects = PrefsToggle<AdditionalEffectsToggle>("EffectsToggle", graphics, "additionalEffects");
+		Column(effects, PrefsToggle<VSyncToggle>("VSyncToggle", graphics, "vsync"));
 
 		GameObject language = Obj("PageLanguage", pages);
 		UILabel title = Label("LanguageTitle", language, "language", "language");
@@ -105,6 +95,19 @@ public partial class MenuScene {
 	/// A volume slider that sets and saves the volume of its sources (nudged by the arrows while
 	/// selected).
 	/// </summary>
+	/// <summary>
+	/// A toggle kept in PlayerPrefs[key] (on at first); a click flips it through the game's own
+	/// method, which saves and applies it.
+	/// </summary>
+	UIToggle PrefsToggle<T>(string name, GameObject parent, string key) where T : PlayerPrefsToggleLink {
+		UIToggle t = Toggle(name, parent, key, key, true);
+		T link = Add<T>(t.gameObject);
+		link.keyName = key;
+		link.defaultValue = true;
+		OnClick(MakeButton(t.gameObject), link, "toggleValue");
+		return t;
+	}
+
 	UISlider VolumeSlider(string name, GameObject parent, VolumeSet.SoundType type, AudioSource target) {
 		UISlider s = Slider(name, parent, 1f);
 		VolumeSet vs = Add<VolumeSet>(s.gameObject);

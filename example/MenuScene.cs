@@ -13,8 +13,6 @@ public partial class MenuScene {
 	public const int tabMain = 0, tabThemes = 1, tabEndless = 2, tabLevels = 3, tabOptions = 4, tabCredits = 5,
 		tabInfo = 6, tabShips = 7, tabLeaderboards = 8, tabConfirmExit = 9, tabQuickPlay = 10, tabExtras = 11;
 
-	public static readonly string[] difficulties = { "easy", "medium", "hard", "extreme" };
-
 	Host host;
 	GameObject root;
 	Camera uiCamera;

@@ -10,6 +10,8 @@ public static class SceneKit {
 	// Layer of the UI objects; the UI camera draws it.
 	public const int uiLayer = 5;
 
+	public static readonly string[] difficulties = { "easy", "medium", "hard", "extreme" };
+
 	public static GameObject Obj(string name, GameObject parent = null) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {
@@ -172,13 +174,6 @@ public static class SceneKit {
 		tp.duration = duration;
 		tp.enabled = false;
 		return tp;
-	}
-
-	public static TweenRotation Turn(GameObject go, float duration = 0.5f) {
-		TweenRotation tr = Add<TweenRotation>(go);
-		tr.duration = duration;
-		tr.enabled = false;
-		return tr;
 	}
 
 	public static AudioSource Audio(GameObject go, AudioClip clip = null, bool loop = false) {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The choices that go from the menu to the level and back: one object kept across scene loads.
-/// A scene may hold it (its field values are then the starting ones); otherwise it is made on first use.
+/// The choices that go from the menu to the level and back: one object kept across scene loads,
+/// made on first use.
 /// </summary>
 public class CrossLevelVariables : MonoBehaviour {
 
@@ -60,14 +60,6 @@ public class CrossLevelVariables : MonoBehaviour {
 	}
 
 	void Awake () {
-		// A scene loaded again brings its own copy: the kept one wins.
-		if (_instance != null && _instance != this) {
-			Destroy(this);
-			return;
-		}
-		_instance = this;
-		DontDestroyOnLoad(gameObject);
-
 		// Saved choices of earlier sessions.
 		if (PlayerPrefs.HasKey("additionalEffects")) {
 			additionalEffectsEnabled = PlayerPrefs.GetInt("additionalEffects") == 1;

@@ -22,10 +22,7 @@ public class DeathRayNotification : MonoBehaviour
 		for (int i = 0; i < blinks; i++)
 		{
 			warningRenderer.enabled = true;
-			if (beep != null)
-			{
-				SoundMixer.TheInstance.playClip(beep);
-			}
+			SoundMixer.TheInstance.playClip(beep);
 			yield return new WaitForSeconds(interval / 2);
 			warningRenderer.enabled = false;
 			yield return new WaitForSeconds(interval / 2);

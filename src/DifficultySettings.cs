@@ -122,7 +122,7 @@ public class DifficultySettings : MonoBehaviour
 		{
 			return null;
 		}
-		AudioClip song = songs[_nextSong % songs.Length];
+		AudioClip song = songs[_nextSong];
 		_nextSong = (_nextSong + 1) % songs.Length;
 		return song;
 	}

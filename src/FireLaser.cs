@@ -26,10 +26,7 @@ public class FireLaser : MonoBehaviour
 
 	public void fire()
 	{
-		if (fireSound != null)
-		{
-			SoundMixer.TheInstance.playClip(fireSound);
-		}
+		SoundMixer.TheInstance.playClip(fireSound);
 
 		Vector3 from = myTransform.position;
 		foreach (ObstacleBase obstacle in GenerateCubes.TheInstance.groundParent.GetComponentsInChildren<ObstacleBase>())

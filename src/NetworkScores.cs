@@ -42,7 +42,6 @@ public class NetworkScores : MonoBehaviour {
 	private leaderboardType _type = leaderboardType.always;
 	private int[] _scores;
 	private string[] _names;
-	private bool _started;
 
 	void Awake () {
 		TheInstance = this;
@@ -52,7 +51,6 @@ public class NetworkScores : MonoBehaviour {
 
 	void Start () {
 		NGUITools.SetActive(enterNameWindow, false);
-		_started = true;
 		showTopScores();
 	}
 
@@ -63,9 +61,7 @@ public class NetworkScores : MonoBehaviour {
 		get { return _type; }
 		set {
 			_type = (leaderboardType)(((int)value % 3 + 3) % 3);
-			if (_started) {
-				showTopScores();
-			}
+			showTopScores();
 		}
 	}
 

@@ -33,16 +33,11 @@ public class ObjectPool : MonoBehaviour
 
 	/// <summary>
 	/// An active object of that prefab without a parent; a pooled one if there is one, otherwise a
-	/// new copy unless onlyPooled. Null for an unknown name.
+	/// new copy unless onlyPooled.
 	/// </summary>
 	public GameObject GetObjectForType(string objectType, bool onlyPooled)
 	{
-		List<GameObject> pooled;
-		if (!_pooled.TryGetValue(objectType, out pooled))
-		{
-			return null;
-		}
-
+		List<GameObject> pooled = _pooled[objectType];
 		if (pooled.Count > 0)
 		{
 			GameObject obj = pooled[pooled.Count - 1];
@@ -64,19 +59,12 @@ public class ObjectPool : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the object back (its name is its prefab's); an object of no known prefab is destroyed.
+	/// Takes the object back (its name is its prefab's).
 	/// </summary>
 	public void PoolObject(GameObject obj)
 	{
-		List<GameObject> pooled;
-		if (!_pooled.TryGetValue(obj.name, out pooled))
-		{
-			Destroy(obj);
-			return;
-		}
-
 		obj.SetActive(false);
 		obj.transform.parent = myTransform;
-		pooled.Add(obj);
+		_pooled[obj.name].Add(obj);
 	}
 }

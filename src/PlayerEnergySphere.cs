@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// The energy sphere around the ship: while enabled its collider (on the shield collider layer)
@@ -8,33 +7,20 @@ using System.Collections;
 /// </summary>
 public class PlayerEnergySphere : PowerUpEffect
 {
-	public Renderer sphereRenderer;
-	public Collider sphereCollider;
 	public Material mainMaterial;
 	public Material fadeMaterial;
-	public string fadeProperty = "_Perc1";
-	public float step = 0.04f;
-	public float rate = 0.02f;
-	public float rotationSpeed = 20f;
-
-	private float _fade;
-	private Transform myTransform;
 
 	void Start()
 	{
-		myTransform = transform;
-		if (!isEnabled)
-		{
-			sphereRenderer.enabled = false;
-			sphereCollider.enabled = false;
-		}
+		renderer.enabled = isEnabled;
+		collider.enabled = isEnabled;
 	}
 
 	void Update()
 	{
 		if (!isCompletelyDisabled)
 		{
-			myTransform.Rotate(Vector3.up, rotationSpeed * Time.deltaTime * MovePlayer.TheInstance.TimeManipulation * MovePlayer.TheInstance.Speed);
+			transform.Rotate(Vector3.up, 20f * Time.deltaTime * MovePlayer.TheInstance.TimeManipulation * MovePlayer.TheInstance.Speed);
 		}
 	}
 
@@ -43,37 +29,21 @@ public class PlayerEnergySphere : PowerUpEffect
 		get { return base.isEnabled; }
 		set
 		{
-			if (value != base.isEnabled)
+			if (setShownOrFading(value, fadeMaterial))
 			{
-				base.isEnabled = value;
-				StopAllCoroutines();
-				if (value)
-				{
-					isCompletelyDisabled = false;
-					_fade = 0;
-					sphereRenderer.sharedMaterial = mainMaterial;
-					sphereRenderer.enabled = true;
-					sphereCollider.enabled = true;
-				}
-				else
-				{
-					StartCoroutine(fadeOut());
-				}
+				renderer.sharedMaterial = value ? mainMaterial : fadeMaterial;
 			}
 		}
 	}
 
-	private IEnumerator fadeOut()
+	// The collider keeps dissolving what it touches until the sphere has faded out.
+	public override bool isCompletelyDisabled
 	{
-		sphereRenderer.sharedMaterial = fadeMaterial;
-		while (_fade < 1)
+		get { return base.isCompletelyDisabled; }
+		set
 		{
-			_fade += step * MovePlayer.TheInstance.TimeManipulation;
-			fadeMaterial.SetFloat(fadeProperty, _fade);
-			yield return new WaitForSeconds(rate);
+			base.isCompletelyDisabled = value;
+			collider.enabled = !value;
 		}
-		sphereRenderer.enabled = false;
-		sphereCollider.enabled = false;
-		isCompletelyDisabled = true;
 	}
 }

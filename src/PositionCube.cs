@@ -60,12 +60,9 @@ public class PositionCube : MonoBehaviour
 				continue;
 			}
 			_parts[i].gameObject.layer = _layers[i];
-			if (_parts[i].localPosition.y != _heights[i])
-			{
-				Vector3 p = _parts[i].localPosition;
-				p.y = _heights[i];
-				_parts[i].localPosition = p;
-			}
+			Vector3 p = _parts[i].localPosition;
+			p.y = _heights[i];
+			_parts[i].localPosition = p;
 		}
 	}
 

@@ -21,21 +21,12 @@ public class PowerUpContainer : MonoBehaviour
 	public void StartUsing()
 	{
 		_users++;
-		if (_users == 1)
-		{
-			NGUITools.SetActive(panel, true);
-		}
+		NGUITools.SetActive(panel, true);
 	}
 
 	public void StopUsing()
 	{
-		if (_users > 0)
-		{
-			_users--;
-			if (_users == 0)
-			{
-				NGUITools.SetActive(panel, false);
-			}
-		}
+		_users--;
+		NGUITools.SetActive(panel, _users > 0);
 	}
 }

@@ -28,7 +28,7 @@ public class PowerUpTrigger : MonoBehaviour
 	/// </summary>
 	public Renderer pickupRenderer;
 	/// <summary>
-	/// One material per powerUpType (in the enum's order); missing ones keep the current material.
+	/// One material per powerUpType (in the enum's order).
 	/// </summary>
 	public Material[] typeMaterials;
 
@@ -60,20 +60,14 @@ public class PowerUpTrigger : MonoBehaviour
 	public void setType(powerUpType type)
 	{
 		_type = type;
-		if (pickupRenderer != null && (int)type < typeMaterials.Length && typeMaterials[(int)type] != null)
-		{
-			pickupRenderer.sharedMaterial = typeMaterials[(int)type];
-		}
+		pickupRenderer.sharedMaterial = typeMaterials[(int)type];
 	}
 
 	public void setUsed(bool used)
 	{
 		_used = used;
 		_missed = false;
-		if (pickupRenderer != null)
-		{
-			pickupRenderer.enabled = !used;
-		}
+		pickupRenderer.enabled = !used;
 	}
 
 	void OnTriggerEnter(Collider other)
@@ -141,9 +135,10 @@ public class PowerUpTrigger : MonoBehaviour
 		case powerUpType.addLife:
 			UpdateScore score = UpdateScore.TheInstance;
 			score.shipsLeft += 1;
+			// Lights again the icon that UpdateScore.updateShipsDisplay faded at the count before.
 			if (score.shipsLeft <= score.shipIcons.Length)
 			{
-				score.shipIcons[score.shipsLeft - 1].alpha = 1;
+				score.shipIcons[score.shipsLeft - 2].alpha = 1;
 			}
 			break;
 		}

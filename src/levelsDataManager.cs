@@ -24,9 +24,6 @@ public class levelsDataManager : MonoBehaviour {
 
 	public string saveFileName = "levels.dat";
 
-	// Used where no DifficultyManager tells the number of story levels.
-	public int levelsPerDifficulty = 10;
-
 	private Dictionary<string, bool> unlocks = new Dictionary<string, bool>();
 	private Dictionary<string, levelData> levels = new Dictionary<string, levelData>();
 	private Dictionary<string, int> bests = new Dictionary<string, int>();
@@ -44,12 +41,7 @@ public class levelsDataManager : MonoBehaviour {
 	}
 
 	public int numberOfLevels {
-		get {
-			if (DifficultyManager.TheInstance != null) {
-				return DifficultyManager.TheInstance.currentDifficultySettings.storyLevels.Length;
-			}
-			return levelsPerDifficulty;
-		}
+		get { return DifficultyManager.TheInstance.currentDifficultySettings.storyLevels.Length; }
 	}
 
 	string FileName {
@@ -252,7 +244,7 @@ public class levelsDataManager : MonoBehaviour {
 	/// <summary>
 	/// Reads the file, or the cloud copy when there is no file; with neither, the defaults stand.
 	/// </summary>
-	public void LoadFromFile () {
+	void LoadFromFile () {
 		unlocks.Clear();
 		levels.Clear();
 		bests.Clear();

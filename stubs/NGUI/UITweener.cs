@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// While enabled the factor moves toward 1 (forward) or 0 (reverse) at 1/duration a second, in
-/// real (unscaled) time when ignoreTimeScale is set, else in game time. Once stops at the end and
+/// real (unscaled) time. Once stops at the end and
 /// disables the tween; PingPong turns round at each end and goes on.
 /// </summary>
 public abstract class UITweener : MonoBehaviour {
@@ -12,15 +12,10 @@ public abstract class UITweener : MonoBehaviour {
 
 	public Style style = Style.Once;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 
 	protected float mFactor;
 	protected int mDirection = 1;
 	float mLastRealTime;
-
-	public float tweenFactor {
-		get { return mFactor; }
-	}
 
 	protected virtual void OnEnable() {
 		mLastRealTime = Time.realtimeSinceStartup;
@@ -28,7 +23,7 @@ public abstract class UITweener : MonoBehaviour {
 
 	protected virtual void Update() {
 		float now = Time.realtimeSinceStartup;
-		float delta = ignoreTimeScale ? now - mLastRealTime : Time.deltaTime;
+		float delta = now - mLastRealTime;
 		mLastRealTime = now;
 		mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
 		if (style == Style.PingPong) {
@@ -52,14 +47,6 @@ public abstract class UITweener : MonoBehaviour {
 		enabled = true;
 	}
 
-	public void PlayForward() {
-		Play(true);
-	}
-
-	public void PlayReverse() {
-		Play(false);
-	}
-
 	/// <summary>
 	/// Back to `from` (factor 0, forward) at once, so the next Play(true) runs the whole way.
 	/// </summary>
@@ -67,10 +54,6 @@ public abstract class UITweener : MonoBehaviour {
 		mFactor = 0f;
 		mDirection = 1;
 		Sample(0f);
-	}
-
-	public void ResetToBeginning() {
-		Reset();
 	}
 
 	protected abstract void Sample(float factor);

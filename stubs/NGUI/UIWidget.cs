@@ -5,7 +5,6 @@ public class UIWidget : MonoBehaviour {
 
 	public Color color = Color.white;
 	protected int mWidth = 100;
-	protected int mHeight = 100;
 
 	public float alpha {
 		get { return color.a; }
@@ -15,10 +14,5 @@ public class UIWidget : MonoBehaviour {
 	public virtual int width {
 		get { return mWidth; }
 		set { mWidth = value; }
-	}
-
-	public int height {
-		get { return mHeight; }
-		set { mHeight = value; }
 	}
 }

@@ -4,9 +4,6 @@ using System;
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class AddComponentMenu : Attribute {
-		public string componentMenu;
-		public int componentOrder;
-		public AddComponentMenu(string menuName) { componentMenu = menuName; }
-		public AddComponentMenu(string menuName, int order) { componentMenu = menuName; componentOrder = order; }
+		public AddComponentMenu(string menuName) { }
 	}
 }

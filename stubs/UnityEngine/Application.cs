@@ -6,11 +6,8 @@ namespace UnityEngine {
 	public sealed class Application {
 		public static RuntimePlatform platform { get; internal set; }
 		public static string persistentDataPath { get; internal set; }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform {
 			get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android || platform == RuntimePlatform.WP8Player || platform == RuntimePlatform.BB10Player || platform == RuntimePlatform.TizenPlayer; }
 		}
@@ -43,21 +40,16 @@ namespace UnityEngine {
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
 		// writes a blank PNG of the screen size; a relative path is under the current directory
-		public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 0); }
-		public static void CaptureScreenshot(string filename, int superSize) {
-			int f = superSize > 1 ? superSize : 1;
+		public static void CaptureScreenshot(string filename) {
 			string path = Path.GetFullPath(filename);
-			string dir = Path.GetDirectoryName(path);
-			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-			File.WriteAllBytes(path, new Texture2D(Screen.width * f, Screen.height * f).EncodeToPNG());
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
 		}
-
 
 		internal static void Reset(string dataPath, RuntimePlatform p) {
 			platform = p;
 			persistentDataPath = dataPath;
 			loadedLevel = -1;
-			loadedLevelName = "";
 			systemLanguage = SystemLanguage.English;
 			targetFrameRate = -1;
 		}

@@ -2,6 +2,5 @@
 namespace UnityEngine {
 	public sealed class AudioListener : Behaviour {
 		public static float volume = 1f;
-		public static bool pause;
 	}
 }

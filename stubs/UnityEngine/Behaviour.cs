@@ -11,7 +11,6 @@ namespace UnityEngine {
 				Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
 		internal override bool lifecycleEnabled { get { return m_Enabled; } }
 	}
 }

@@ -13,21 +13,9 @@ namespace UnityEngine {
 	internal static class Cloner {
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation) {
-			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject;
-			if ((object)source == null && original is Component) source = ((Component)original).gameObject;
+		// the game instantiates prefabs (GameObjects) only
+		internal static GameObject Instantiate(GameObject source) {
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			if ((object)source == null) {
-				Object copy;
-				if (original is Material) copy = new Material((Material)original);
-				else {
-					copy = (Object)CreateInstance(original.GetType());
-					CopyFields(original, copy, map);
-				}
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject clone;
 			Engine.hold++;
@@ -35,15 +23,15 @@ namespace UnityEngine {
 				clone = CreateTree(source, null, map, pairs);
 				foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
 				Transform t = clone.m_Transform;
-				t.m_LocalPosition = position ?? source.m_Transform.position;
-				t.m_LocalRotation = rotation ?? source.m_Transform.rotation;
+				t.m_LocalPosition = source.m_Transform.position;
+				t.m_LocalRotation = source.m_Transform.rotation;
 				t.m_LocalScale = source.m_Transform.m_LocalScale;
 				clone.name = source.name + "(Clone)";
 			} finally {
 				Engine.hold--;
 			}
 			if (Engine.hold == 0) Engine.ActivateTree(clone);
-			return original is GameObject ? clone : (Object)map[original];
+			return clone;
 		}
 
 		static GameObject CreateTree(GameObject src, GameObject parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs) {

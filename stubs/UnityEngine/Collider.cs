@@ -23,13 +23,8 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			float d;
 			if (!live || !Physics.HitBox(this, ray, out d) || d > distance) return false;
-			hitInfo = Physics.MakeHit(this, ray, d);
+			hitInfo = new RaycastHit { distance = d, collider = this };
 			return true;
-		}
-
-		public Vector3 ClosestPointOnBounds(Vector3 position) {
-			Bounds b = bounds;
-			return Vector3.Max(b.min, Vector3.Min(b.max, position));
 		}
 	}
 }

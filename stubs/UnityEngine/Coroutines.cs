@@ -14,7 +14,6 @@ namespace UnityEngine {
 				return null;
 			}
 			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
-			c.stack.Push(routine);
 			running.Add(c);
 			Advance(c);
 			return c;
@@ -23,19 +22,17 @@ namespace UnityEngine {
 		// runs the coroutine up to its next wait
 		static void Advance(Coroutine c) {
 			while (!c.done) {
-				if (c.stack.Count == 0) { c.done = true; return; }
-				IEnumerator top = c.stack.Peek();
 				bool moved;
 				try {
-					moved = top.MoveNext();
+					moved = c.routine.MoveNext();
 				} catch (Exception e) {
 					Debug.LogException(e);
 					c.done = true;
 					return;
 				}
 				if (c.done) return;
-				if (!moved) { c.stack.Pop(); continue; }
-				object y = top.Current;
+				if (!moved) { c.done = true; return; }
+				object y = c.routine.Current;
 				c.waitFor = null;
 				c.waitUntil = -1f;
 				c.waitFrame = Time.frameCount;
@@ -47,10 +44,6 @@ namespace UnityEngine {
 					if (((Coroutine)y).done) continue;
 					c.waitFor = y;
 					return;
-				}
-				if (y is IEnumerator) {
-					c.stack.Push((IEnumerator)y);
-					continue;
 				}
 				if (y is WWW) c.waitFor = y;
 				return;
@@ -77,12 +70,6 @@ namespace UnityEngine {
 
 		internal static void Stop(MonoBehaviour owner, string methodName) {
 			foreach (Coroutine c in running) if (ReferenceEquals(c.owner, owner) && c.methodName == methodName) c.done = true;
-		}
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine) {
-			foreach (Coroutine c in running) if (ReferenceEquals(c.owner, owner) && c.routine == routine) c.done = true;
-		}
-		internal static void Stop(MonoBehaviour owner, Coroutine routine) {
-			if (routine != null && ReferenceEquals(routine.owner, owner)) routine.done = true;
 		}
 		internal static void StopAll(MonoBehaviour owner) {
 			foreach (Coroutine c in running) if (ReferenceEquals(c.owner, owner)) c.done = true;

@@ -6,7 +6,6 @@ namespace UnityEngine {
 		// every line logged, as written ("Warning: ", "Error: " and "Exception: " prefixes included)
 		public static event Action<string> logged;
 
-
 		static void Write(string line, bool error) {
 			if (error) Console.Error.WriteLine(line); else Console.Out.WriteLine(line);
 			Action<string> h = logged;
@@ -15,12 +14,9 @@ namespace UnityEngine {
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Write(Text(message), false); }
-		public static void Log(object message, Object context) { Write(Text(message), false); }
 		public static void LogWarning(object message) { Write("Warning: " + Text(message), true); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + Text(message), true); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Write("Exception: " + exception, true); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 	}
 }

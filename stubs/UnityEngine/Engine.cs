@@ -13,7 +13,6 @@ namespace UnityEngine {
 		internal static readonly List<Camera> cameras = new List<Camera>();
 		// > 0 while a scene is built or a hierarchy is cloned: Awake / OnEnable wait
 		internal static int hold;
-		internal static bool inFrame;
 		internal static string pendingScene;
 
 		struct DestroyEntry { public Object obj; public double time; }
@@ -40,14 +39,13 @@ namespace UnityEngine {
 			return roots;
 		}
 
-		internal static List<Object> FindObjects(Type type, bool includeInactive) {
+		internal static List<Object> FindObjects(Type type) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in LiveGameObjects()) {
-				if (!includeInactive && !go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
-			if (includeInactive) foreach (Object o in Resources.CachedAssets()) if (type.IsInstanceOfType(o)) found.Add(o);
 			return found;
 		}
 
@@ -63,15 +61,9 @@ namespace UnityEngine {
 
 		internal static Component AddComponent(GameObject go, Type type) {
 			if (go.destroyed) return null;
-			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) {
-				Debug.LogError("AddComponent: " + type + " is not a component type");
-				return null;
-			}
 			if (type == typeof(Transform)) return go.transform;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-				foreach (Type t in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 }) {
-					if (t != null && (object)go.GetComponent(t) == null) AddComponent(go, t);
-				}
+				if ((object)go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0);
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
@@ -134,7 +126,6 @@ namespace UnityEngine {
 			else DisableComponent(c);
 		}
 
-		internal static void BeginBuild() { hold++; }
 		internal static void EndBuild() {
 			if (hold > 0) hold--;
 			if (hold > 0) return;
@@ -297,15 +288,7 @@ namespace UnityEngine {
 			return received;
 		}
 
-		internal static void SendMessageUpwards(GameObject go, string name, object value, bool hasValue, SendMessageOptions options) {
-			bool received = false;
-			for (Transform t = go.m_Transform; (object)t != null; t = t.m_Parent) {
-				if (!t.destroyed && t.gameObject.activeInHierarchy) received |= SendTo(t.gameObject, name, value, hasValue);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
-		}
-
-		// sent to every live script (OnApplicationQuit, OnApplicationPause, OnLevelWasLoaded)
+		// sent to every live script (OnApplicationQuit, OnApplicationPause)
 		internal static void SendToAll(string name, object value, bool hasValue) {
 			foreach (MonoBehaviour mb in behaviours.ToArray()) {
 				if (mb.destroyed || !mb.m_GameObject.activeInHierarchy) continue;
@@ -346,29 +329,24 @@ namespace UnityEngine {
 		}
 
 		internal static void Step() {
-			inFrame = true;
-			try {
-				Time.Advance(Simulation.frameStep);
-				Input.BeginFrame();
-				WWW.CompletePending();
-				foreach (AudioSource a in audioSources.ToArray()) if (!a.destroyed) a.Advance(Time.unscaledDeltaTime);
-				RunStarts();
-				while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1e-7) {
-					Time.s_FixedTime += Time.fixedDeltaTime;
-					Time.inFixedTimeStep = true;
-					try { RunPhase(0); } finally { Time.inFixedTimeStep = false; }
-				}
-				Physics.Step();
-				RunStarts();
-				RunPhase(1);
-				Invokes.Process();
-				Coroutines.Process();
-				RunPhase(2);
-				ProcessDestroyQueue();
-				Compact();
-			} finally {
-				inFrame = false;
+			Time.Advance(Simulation.frameStep);
+			Input.BeginFrame();
+			WWW.CompletePending();
+			foreach (AudioSource a in audioSources.ToArray()) if (!a.destroyed) a.Advance(Time.unscaledDeltaTime);
+			RunStarts();
+			while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1e-7) {
+				Time.s_FixedTime += Time.fixedDeltaTime;
+				Time.inFixedTimeStep = true;
+				try { RunPhase(0); } finally { Time.inFixedTimeStep = false; }
 			}
+			Physics.Step();
+			RunStarts();
+			RunPhase(1);
+			Invokes.Process();
+			Coroutines.Process();
+			RunPhase(2);
+			ProcessDestroyQueue();
+			Compact();
 			if (pendingScene != null) {
 				string scene = pendingScene;
 				pendingScene = null;
@@ -379,16 +357,13 @@ namespace UnityEngine {
 		internal static void LoadScene(string name) {
 			foreach (GameObject root in Roots()) if (!root.dontDestroyOnLoad) DestroyNow(root);
 			Compact();
-			Application.loadedLevelName = name;
 			Application.loadedLevel = Simulation.sceneNames != null ? Array.IndexOf(Simulation.sceneNames, name) : -1;
-			Time.s_LevelLoadTime = Time.s_Time;
 			hold++;
 			try {
 				if (Simulation.buildScene != null) Simulation.buildScene(name);
 			} finally {
 				EndBuild();
 			}
-			SendToAll("OnLevelWasLoaded", Application.loadedLevel, true);
 			if (Simulation.sceneLoaded != null) Simulation.sceneLoaded(name);
 		}
 

@@ -42,11 +42,6 @@ namespace UnityEngine {
 			foreach (Entry e in entries) if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) e.cancelled = true;
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string name) {
-			foreach (Entry e in entries) if (!e.cancelled && ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) return true;
-			return false;
-		}
-
 		internal static void Clear() { entries.Clear(); }
 	}
 }

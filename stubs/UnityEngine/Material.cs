@@ -13,31 +13,19 @@ namespace UnityEngine {
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source) {
 			name = source.name;
-			CopyPropertiesFromMaterial(source);
+			shader = source.shader;
+			Copy(source.floats, floats); Copy(source.colors, colors); Copy(source.textures, textures);
+			keywords.UnionWith(source.keywords);
 		}
-		// Unity 4 also makes a material from shader source text; here the text is kept as the shader name
-		public Material(string contents) { shader = new Shader(contents); }
-
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : (propertyName == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f)); }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
 		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 
-		void CopyPropertiesFromMaterial(Material mat) {
-			shader = mat.shader;
-			Copy(mat.floats, floats); Copy(mat.colors, colors); Copy(mat.textures, textures);
-			keywords.Clear();
-			foreach (string k in mat.keywords) keywords.Add(k);
-		}
 		static void Copy<T>(Dictionary<string, T> from, Dictionary<string, T> to) {
-			to.Clear();
 			foreach (KeyValuePair<string, T> kv in from) to[kv.Key] = kv.Value;
 		}
 	}

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Object (destroyed objects compare equal to null)
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Object {
@@ -9,7 +8,6 @@ namespace UnityEngine {
 		[NoCopy] internal bool destroyed;
 		[NoCopy] int instanceId = nextId++;
 		[NoCopy] string m_Name = "";
-
 
 		public string name {
 			get { return GetName(); }
@@ -38,16 +36,7 @@ namespace UnityEngine {
 			Engine.QueueDestroy(obj, t);
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) {
-			if ((object)obj == null) return;
-			Engine.DestroyNow(obj);
-		}
-
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Cloner.Instantiate((GameObject)(Object)original); }
 
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject;
@@ -59,13 +48,6 @@ namespace UnityEngine {
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type, false).ToArray(); }
-		public static T[] FindObjectsOfType<T>() where T : Object {
-			List<Object> found = Engine.FindObjects(typeof(T), false);
-			T[] result = new T[found.Count];
-			for (int i = 0; i < result.Length; i++) result[i] = (T)found[i];
-			return result;
-		}
+		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type).ToArray(); }
 	}
 }

@@ -1,15 +1,11 @@
 // Stand-in for the Unity engine: Physics, plainly: world axis-aligned boxes; each frame newly overlapping colliders
 // get OnTriggerEnter(other) (OnCollisionEnter(Collision) when neither is a trigger and one has a non-kinematic
-// Rigidbody) on their own object and on the object of their nearest Rigidbody; OnTriggerExit when they part.
+// Rigidbody) on their own object and on the object of their nearest Rigidbody.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public sealed class Physics {
-		public const int IgnoreRaycastLayer = 4;
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-
 		struct Pair { public Collider a, b; }
 		static Dictionary<long, Pair> touching = new Dictionary<long, Pair>();
 
@@ -57,23 +53,11 @@ namespace UnityEngine {
 				Pair p = kv.Value;
 				if (!p.a.live || !p.b.live) continue;
 				if (!p.a.isTrigger && !p.b.isTrigger && (Dynamic(p.a) || Dynamic(p.b))) {
-					Send(p.a, "OnCollisionEnter", new Collision { m_Collider = p.b, m_Point = p.b.ClosestPointOnBounds(p.a.bounds.center) });
-					if (p.a.live && p.b.live) Send(p.b, "OnCollisionEnter", new Collision { m_Collider = p.a, m_Point = p.a.ClosestPointOnBounds(p.b.bounds.center) });
+					Send(p.a, "OnCollisionEnter", new Collision { m_Collider = p.b });
+					if (p.a.live && p.b.live) Send(p.b, "OnCollisionEnter", new Collision { m_Collider = p.a });
 				} else {
 					Send(p.a, "OnTriggerEnter", p.b);
 					if (p.a.live && p.b.live) Send(p.b, "OnTriggerEnter", p.a);
-				}
-			}
-			foreach (KeyValuePair<long, Pair> kv in before) {
-				if (now.ContainsKey(kv.Key)) continue;
-				Pair p = kv.Value;
-				if (!p.a.live || !p.b.live) continue;
-				if (!p.a.isTrigger && !p.b.isTrigger && (Dynamic(p.a) || Dynamic(p.b))) {
-					Send(p.a, "OnCollisionExit", new Collision { m_Collider = p.b });
-					Send(p.b, "OnCollisionExit", new Collision { m_Collider = p.a });
-				} else {
-					Send(p.a, "OnTriggerExit", p.b);
-					Send(p.b, "OnTriggerExit", p.a);
 				}
 			}
 		}
@@ -97,45 +81,19 @@ namespace UnityEngine {
 			return b.IntersectRay(ray, out distance);
 		}
 
-		internal static RaycastHit MakeHit(Collider c, Ray ray, float d) {
-			Vector3 p = ray.GetPoint(d);
-			Bounds b = c.bounds;
-			Vector3 normal = Vector3.zero;
-			float best = float.MaxValue;
-			for (int axis = 0; axis < 3; axis++) {
-				float dm = Math.Abs(p[axis] - b.min[axis]), dx = Math.Abs(p[axis] - b.max[axis]);
-				if (dm < best) { best = dm; normal = Vector3.zero; normal[axis] = -1f; }
-				if (dx < best) { best = dx; normal = Vector3.zero; normal[axis] = 1f; }
-			}
-			return new RaycastHit { point = p, normal = normal, distance = d, collider = c };
-		}
-
-		static bool Cast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) {
-			hit = new RaycastHit();
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) {
+			Ray ray = new Ray(origin, direction);
+			hitInfo = new RaycastHit();
 			Collider nearest = null;
-			float nearestD = maxDistance;
+			float nearestD = distance;
 			foreach (Collider c in Engine.colliders) {
 				if (!c.live || (layerMask & (1 << c.m_GameObject.layer)) == 0) continue;
 				float d;
 				if (HitBox(c, ray, out d) && d <= nearestD) { nearest = c; nearestD = d; }
 			}
 			if ((object)nearest == null) return false;
-			hit = MakeHit(nearest, ray, nearestD);
+			hitInfo = new RaycastHit { distance = nearestD, collider = nearest };
 			return true;
 		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Cast(new Ray(origin, direction), out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Cast(new Ray(origin, direction), out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Cast(new Ray(origin, direction), out h, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Cast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
-		public static bool Raycast(Ray ray) { RaycastHit h; return Cast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Cast(ray, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit h; return Cast(ray, out h, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Cast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(ray, out hitInfo, distance, layerMask); }
-
 	}
 }

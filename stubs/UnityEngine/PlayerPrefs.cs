@@ -63,7 +63,6 @@ namespace UnityEngine {
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
-		public static void DeleteAll() { Values.Clear(); dirty = true; }
 		public static void Save() { dirty = true; Flush(); }
 
 		// not in Unity: every key with its int, float or string value (the host prints them)

@@ -1,25 +1,10 @@
 // Stand-in for the Unity engine: Random (seeded; Simulation.Reset reseeds it with 0)
 namespace UnityEngine {
 	public sealed class Random {
-		static int _seed;
 		static System.Random rng = new System.Random(0);
 
-		public static int seed {
-			get { return _seed; }
-			set { _seed = value; rng = new System.Random(value); }
-		}
-		public static float value { get { return (float)rng.NextDouble(); } }
+		public static int seed { set { rng = new System.Random(value); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static Vector3 insideUnitSphere {
-			get { Vector3 v; do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; }
-		}
-		public static Vector2 insideUnitCircle {
-			get { Vector2 v; do { v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; }
-		}
-		public static Vector3 onUnitSphere {
-			get { Vector3 v; do { v = insideUnitSphere; } while (v.sqrMagnitude < 1E-4f); return v.normalized; }
-		}
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

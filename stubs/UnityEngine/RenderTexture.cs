@@ -4,7 +4,5 @@ namespace UnityEngine {
 		public static RenderTexture active;
 		public int depth;
 		public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; this.depth = depth; }
-		public bool Create() { return true; }
-		public void Release() { }
 	}
 }

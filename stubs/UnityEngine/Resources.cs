@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources, read from <AppContext.BaseDirectory>/Resources/<path>.<ext>
-// (.txt .bytes .xml .json .csv -> TextAsset, .wav -> AudioClip, .png .jpg -> Texture2D)
+// (.txt -> TextAsset, .wav -> AudioClip, .png -> Texture2D)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,10 +11,9 @@ namespace UnityEngine {
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance) {
 			if (string.IsNullOrEmpty(path)) return null;
-			string full = Path.Combine(Root, path.Replace('\\', '/'));
+			string full = Path.Combine(Root, path);
 			string dir = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
 			if (!Directory.Exists(dir)) return null;
 			string[] files = Directory.GetFiles(dir, stem + ".*");
@@ -26,17 +25,9 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static T[] LoadAll<T>(string path) where T : Object {
-			Object[] all = LoadAll(path, typeof(T));
-			T[] result = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
-			return result;
-		}
 		public static Object[] LoadAll(string path, Type systemTypeInstance) {
 			List<Object> list = new List<Object>();
-			string dir = Path.Combine(Root, (path ?? "").Replace('\\', '/'));
+			string dir = Path.Combine(Root, path);
 			if (!Directory.Exists(dir)) return list.ToArray();
 			string[] files = Directory.GetFiles(dir, "*", SearchOption.AllDirectories);
 			Array.Sort(files, StringComparer.Ordinal);
@@ -54,9 +45,8 @@ namespace UnityEngine {
 			byte[] bytes = File.ReadAllBytes(file);
 			switch (ext) {
 				case ".wav": asset = AudioClip.FromWav(bytes); break;
-				case ".png": case ".jpg": case ".jpeg": asset = Texture2D.FromImage(bytes); break;
-				case ".txt": case ".bytes": case ".xml": case ".json": case ".csv": case ".html": case ".htm": case ".yaml":
-					asset = new TextAsset(bytes); break;
+				case ".png": asset = Texture2D.FromPng(bytes); break;
+				case ".txt": asset = new TextAsset(bytes); break;
 				default: return null;
 			}
 			asset.name = Path.GetFileNameWithoutExtension(file);
@@ -64,18 +54,11 @@ namespace UnityEngine {
 			return asset;
 		}
 
-		internal static IEnumerable<Object> CachedAssets() { return new List<Object>(cache.Values); }
-
 		public static void UnloadAsset(Object assetToUnload) {
-			if ((object)assetToUnload == null) return;
 			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(cache)) {
 				if (ReferenceEquals(kv.Value, assetToUnload)) cache.Remove(kv.Key);
 			}
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-
-		// every live object of the type, inactive ones too
-		public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.FindObjects(type, true).ToArray(); }
 
 		internal static void Reset() { cache.Clear(); }
 	}

@@ -3,7 +3,5 @@ namespace UnityEngine {
 	public sealed class Rigidbody : Component {
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
-		public Vector3 velocity;
 	}
 }

@@ -22,8 +22,6 @@ namespace UnityEngine {
 			Resources.Reset();
 			Screen.Reset();
 			QualitySettings.Reset();
-			Camera.Reset();
-			TouchScreenKeyboard.Reset();
 			Application.Reset(dataPath, platform);
 			Random.seed = 0;
 			quitRequested = false;
@@ -31,16 +29,12 @@ namespace UnityEngine {
 		}
 
 		// Destroys the objects not kept by DontDestroyOnLoad, builds the scene (Awake / OnEnable after the
-		// builder returns), sends OnLevelWasLoaded, then calls sceneLoaded. Application.LoadLevel asks for it
+		// builder returns), then calls sceneLoaded. Application.LoadLevel asks for it
 		// at the end of the current frame instead.
 		public static void LoadScene(string name) { Engine.LoadScene(name); }
 
-		// Awake / OnEnable of objects made in between wait until EndBuild
-		public static void BeginBuild() { Engine.BeginBuild(); }
-		public static void EndBuild() { Engine.EndBuild(); }
-
 		// One frame: time, input edges, finished WWW requests, audio, Start, FixedUpdate, trigger/collision
-		// messages, Update, Invoke, coroutines, LateUpdate, destroy queue, PlayerPrefs write, pending scene load.
+		// messages, Update, Invoke, coroutines, LateUpdate, destroy queue, pending scene load.
 		public static void Step() { Engine.Step(); }
 
 		// Steps until that much unscaled simulated time has passed, or until Application.Quit

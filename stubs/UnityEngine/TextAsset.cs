@@ -3,19 +3,9 @@ using System.Text;
 
 namespace UnityEngine {
 	public class TextAsset : Object {
-		byte[] m_Bytes;
-
-		public TextAsset() { m_Bytes = new byte[0]; }
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-
-		public string text {
-			get {
-				int start = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
-			}
-		}
-		public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
+		public string text { get; private set; }
+		public TextAsset(string text) { this.text = text; }
+		internal TextAsset(byte[] bytes) : this(Encoding.UTF8.GetString(bytes)) { }
 		public override string ToString() { return text; }
 	}
 }

@@ -6,73 +6,30 @@ using System.IO.Compression;
 namespace UnityEngine {
 	public sealed class Texture2D : Texture {
 		Color[] pixels;
-		public TextureFormat format = TextureFormat.ARGB32;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
 			m_Width = Math.Max(0, width);
 			m_Height = Math.Max(0, height);
-			this.format = format;
 			pixels = new Color[m_Width * m_Height];
 		}
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height, format, mipmap) { }
 
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) pixels[y * m_Width + x] = color; }
-		public Color GetPixel(int x, int y) {
-			if (m_Width == 0 || m_Height == 0) return Color.clear;
-			x = Mathf.Clamp(x, 0, m_Width - 1); y = Mathf.Clamp(y, 0, m_Height - 1);
-			return pixels[y * m_Width + x];
-		}
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { if (colors != null) Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int width, int height) { m_Width = width; m_Height = height; pixels = new Color[width * height]; return true; }
 
 		// reads the (black, nothing is rendered) screen or active render texture
-		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) {
+		public void ReadPixels(Rect source, int destX, int destY) {
 			for (int y = 0; y < (int)source.height; y++)
 				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
 		}
 
-		public bool LoadImage(byte[] data) {
-			int w, h;
-			if (!ImageSize(data, out w, out h)) return false;
-			Resize(w, h);
-			return true;
-		}
-
-		internal static Texture2D FromImage(byte[] data) {
-			int w, h;
-			ImageSize(data, out w, out h);
-			return new Texture2D(w, h);
-		}
-
-		static bool ImageSize(byte[] b, out int w, out int h) {
-			w = h = 0;
-			if (b == null) return false;
+		// the size from the PNG header
+		internal static Texture2D FromPng(byte[] b) {
+			int w = 0, h = 0;
 			if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G') {
 				w = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
 				h = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
-				return true;
 			}
-			if (b.Length >= 4 && b[0] == 0xFF && b[1] == 0xD8) {
-				int i = 2;
-				while (i + 9 < b.Length) {
-					if (b[i] != 0xFF) { i++; continue; }
-					byte marker = b[i + 1];
-					int len = (b[i + 2] << 8) | b[i + 3];
-					if (marker >= 0xC0 && marker <= 0xC3) {
-						h = (b[i + 5] << 8) | b[i + 6];
-						w = (b[i + 7] << 8) | b[i + 8];
-						return true;
-					}
-					i += 2 + len;
-				}
-			}
-			return false;
+			return new Texture2D(w, h);
 		}
 
 		public byte[] EncodeToPNG() {
