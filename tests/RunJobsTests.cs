@@ -7,7 +7,7 @@ using Xunit;
 public class RunJobsTests {
 
 	[Fact]
-	public void EndlessRunWaitsScoresPerRowAndSpeedsUpAtCheckpoints() {
+	public void J12_EndlessRunWaitsScoresPerRowAndSpeedsUpAtCheckpoints() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "medium"; o.steam = false; })) {
 			MovePlayer mp = MovePlayer.TheInstance;
 			mp.noObstaclesMode = true;
@@ -33,7 +33,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void SteeringMovesTheColumnAndStaysWithinTheTrack() {
+	public void J13_SteeringMovesTheColumnAndStaysWithinTheTrack() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
 			MovePlayer mp = MovePlayer.TheInstance;
 			mp.invincibleMode = true;
@@ -54,7 +54,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void FallingOffEndsAnEndlessRunAndSavesTheHighScore() {
+	public void J14_FallingOffEndsAnEndlessRunAndSavesTheHighScore() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.platform = RuntimePlatform.Android; })) {
 			r.Run("wait 2", "key Return", "wait 0.5", "axis Horizontal -1 1.5");
 			MovePlayer mp = MovePlayer.TheInstance;
@@ -73,7 +73,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void StoryCrashCostsAShipAndTheLastShowsGameOver() {
+	public void J14_StoryCrashCostsAShipAndTheLastShowsGameOver() {
 		using (var r = new HostRun("electronic_story", o => { o.difficulty = "easy"; o.level = 9; o.steam = false; })) {
 			r.Run("wait 2", "key Return", "wait 0.5");
 			Put("ObstacleTile", 0, MovePlayer.TheInstance.Row + 4);
@@ -90,7 +90,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void PowerUpsPickedUpDoTheirEffectUntilTheyRunOut() {
+	public void J15_PowerUpsPickedUpDoTheirEffectUntilTheyRunOut() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
 			MovePlayer mp = MovePlayer.TheInstance;
 			mp.noObstaclesMode = true;
@@ -123,7 +123,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void RollingBallBouncesAndDeathRayWarnsThenFires() {
+	public void J16_RollingBallBouncesAndDeathRayWarnsThenFires() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
 			MovePlayer mp = MovePlayer.TheInstance;
 			mp.noObstaclesMode = true;
@@ -152,7 +152,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void EscapePausesResumeCountsDownAndBackGoesToTheMenu() {
+	public void J17_EscapePausesResumeCountsDownAndBackGoesToTheMenu() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
 			MovePlayer mp = MovePlayer.TheInstance;
 			mp.noObstaclesMode = true;
@@ -182,7 +182,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void FinishingAStoryLevelShowsVictorySavesStarsAndUnlocksTheNext() {
+	public void J18_FinishingAStoryLevelShowsVictorySavesStarsAndUnlocksTheNext() {
 		using (var r = new HostRun("electronic_story", o => { o.difficulty = "easy"; o.level = 0; o.steam = false; })) {
 			r.Run("wait 2", "key Return", "wait 15");
 			MovePlayer mp = MovePlayer.TheInstance;
@@ -204,7 +204,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void DemoRunShowsTheWatermarkAndEndsAtItsRowLimit() {
+	public void J19_DemoRunShowsTheWatermarkAndEndsAtItsRowLimit() {
 		using (var r = new HostRun("menu", o => { o.platform = RuntimePlatform.Android; })) {
 			r.Run("click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "click ButtonEndless", "wait 1");
 			Assert.Equal("laserdance_endless", r.host.sceneName);
@@ -220,7 +220,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void OnlineTopScoresAskForANameAndSendTheScore() {
+	public void J20_OnlineTopScoresAskForANameAndSendTheScore() {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
 			new System.Net.Http.HttpClient().GetStringAsync(r.host.scoreServerUrl + "submit?name=Bob&score=30&diff=0&ver=1&theme=electronic").Wait();
 			r.Run("wait 2");
@@ -238,7 +238,7 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void TunnelGroundAndLaserLooksFollowTheDifficulty() {
+	public void J21_TunnelGroundAndLaserLooksFollowTheDifficulty() {
 		Assert.Equal("tunnel_easy gradient_normal laser_a laser_a", Looks("easy"));
 		Assert.Equal("tunnel_extreme gradient_extreme laser_c laser_a", Looks("extreme"));
 	}
