@@ -16,7 +16,7 @@ public class HostRun : IDisposable {
 	TextWriter oldOut;
 
 	public HostRun(string scene, Action<HostOptions> set = null, string data = null) {
-		dataDir = data ?? Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N"));
+		dataDir = data ?? NewDataDir();
 		HostOptions o = new HostOptions();
 		o.dataDir = dataDir;
 		if (set != null) {
@@ -34,6 +34,23 @@ public class HostRun : IDisposable {
 	public string Run(params string[] lines) {
 		host.RunScript(lines);
 		return output.ToString();
+	}
+
+	/// <summary>
+	/// Runs the lines and answers only what they printed.
+	/// </summary>
+	public string RunNew(params string[] lines) {
+		int before = output.ToString().Length;
+		return Run(lines).Substring(before);
+	}
+
+	public static string NewDataDir() {
+		return Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N"));
+	}
+
+	// The text of a label under a widget, shown or not.
+	public static string Text(string obj, string child) {
+		return Host.Find(obj, false).transform.Find(child).GetComponent<UILabel>().text;
 	}
 
 	public string Output {

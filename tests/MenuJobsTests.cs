@@ -9,39 +9,25 @@ using Xunit;
 /// </summary>
 public class MenuJobsTests {
 
-	// What the lines printed (not what was printed before them).
-	static string Run(HostRun r, params string[] lines) {
-		int before = r.Output.Length;
-		return r.Run(lines).Substring(before);
-	}
-
 	// The last "show NAME:" line of the output.
 	static string Shown(string output, string name) {
 		string[] lines = Array.FindAll(output.Split('\n'), l => l.StartsWith("show " + name + ":"));
 		return lines.Length > 0 ? lines[lines.Length - 1] : "none";
 	}
 
-	static string Text(string obj, string child) {
-		return Host.Find(obj, false).transform.Find(child).GetComponent<UILabel>().text;
-	}
-
-	static string Data() {
-		return Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N"));
-	}
-
 	[Fact]
 	public void J1_SplashShowsLogosAndClickOrEscapeSkipsToMenu() {
 		using (HostRun r = new HostRun("splash")) {
-			string o = Run(r, "wait 0.5", "show Splash", "wait 2.5", "show Splash", "click", "wait 0.1", "show Splash");
+			string o = r.RunNew("wait 0.5", "show Splash", "wait 2.5", "show Splash", "click", "wait 0.1", "show Splash");
 			Assert.Contains("show Splash: active texture=intro010", o);
 			Assert.Contains("show Splash: active texture=logo ", o);
 			Assert.Contains("show Splash: active texture=engineLogo ", o);
 			Assert.DoesNotContain("scene: menu", o);
-			Assert.Contains("scene: menu", Run(r, "key Escape", "wait 0.5"));
+			Assert.Contains("scene: menu", r.RunNew("key Escape", "wait 0.5"));
 		}
 		using (HostRun r = new HostRun("splash")) {
-			Assert.DoesNotContain("scene: menu", Run(r, "wait 6.5"));
-			Assert.Contains("scene: menu", Run(r, "wait 5"));
+			Assert.DoesNotContain("scene: menu", r.RunNew("wait 6.5"));
+			Assert.Contains("scene: menu", r.RunNew("wait 5"));
 		}
 	}
 
@@ -49,13 +35,13 @@ public class MenuJobsTests {
 	public void J2_TabsSwitchAndLeavingOptionsSavesPrefs() {
 		using (HostRun r = new HostRun("menu")) {
 			string prefsFile = Path.Combine(r.dataDir, "PlayerPrefs.txt");
-			string o = Run(r, "click ButtonOptions", "wait 1", "show TabMain", "show TabOptions", "show BackgroundCamera", "set MusicSlider 0.4");
+			string o = r.RunNew("click ButtonOptions", "wait 1", "show TabMain", "show TabOptions", "show BackgroundCamera", "set MusicSlider 0.4");
 			Assert.Contains("show TabMain: inactive", o);
 			Assert.Contains("show TabOptions: active", o);
 			Assert.Contains("show BackgroundCamera: active pos=(8,1,-10) rot=(0,60,0)", o);
 			// Unity writes preferences on Save and on quit only: leaving the options tab saves them.
 			Assert.DoesNotContain("musicVolume", File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : "");
-			o = Run(r, "click ButtonOptionsBack", "wait 1", "show TabMain", "show TabOptions");
+			o = r.RunNew("click ButtonOptionsBack", "wait 1", "show TabMain", "show TabOptions");
 			Assert.Contains("show TabMain: active", o);
 			Assert.Contains("show TabOptions: inactive", o);
 			Assert.Contains("musicVolume", File.ReadAllText(prefsFile));
@@ -65,7 +51,7 @@ public class MenuJobsTests {
 	[Fact]
 	public void J2_MenuOpensOnTheEntryPageTheRunChose() {
 		using (HostRun r = new HostRun("electronic_endless")) {
-			string o = Run(r, "key Return", "wait 1", "key Escape", "wait 0.5", "click PauseMenuBack", "wait 1", "show TabEndless", "show TabMain");
+			string o = r.RunNew("key Return", "wait 1", "key Escape", "wait 0.5", "click PauseMenuBack", "wait 1", "show TabEndless", "show TabMain");
 			Assert.Contains("scene: menu", o);
 			Assert.Contains("show TabEndless: active", o);
 			Assert.Contains("show TabMain: inactive", o);
@@ -75,7 +61,7 @@ public class MenuJobsTests {
 	[Fact]
 	public void J3_TurntableTurnsToTheNextThemeAndKeepsIt() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "click ButtonPlay", "wait 1", "show ThemeName", "click ArrowRight", "wait 1", "show ThemeName", "show Turntable", "prefs");
+			string o = r.RunNew("click ButtonPlay", "wait 1", "show ThemeName", "click ArrowRight", "wait 1", "show ThemeName", "show Turntable", "prefs");
 			string[] names = Array.FindAll(o.Split('\n'), l => l.StartsWith("show ThemeName:"));
 			Assert.Contains("\"electronic\"", names[0].ToLowerInvariant());
 			Assert.Contains("\"laserdance\"", names[1].ToLowerInvariant());
@@ -88,17 +74,17 @@ public class MenuJobsTests {
 	[Fact]
 	public void J4_StoryLevelsFollowUnlocksAndStartLoadsTheChosenLevel() {
 		using (HostRun r = new HostRun("menu")) {
-			Run(r, "wait 0.1");
+			r.RunNew("wait 0.1");
 			levelsDataManager.instance.unlockLevel("minimal", DifficultyManager.DifficultyLevel.hard, 1, true);
 			// Desktop: forceUnlock opens the themes the store sells.
-			string o = Run(r, "click ButtonPlay", "wait 1", "click Theme_minimal", "show ButtonStory", "click ButtonStory", "wait 1",
+			string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_minimal", "show ButtonStory", "click ButtonStory", "wait 1",
 				"click LevelSet_hard", "show Level_1", "show Level_2");
 			Assert.Contains("show ButtonStory: active text=\"Story\"", o);
 			Assert.Contains(" color=(1,1,1,1) enabled ", Shown(o, "Level_1"));
 			Assert.Contains(" color=(0.5,0.5,0.5,1) disabled ", Shown(o, "Level_2"));
 			Assert.False(Host.Find("Level_1", false).transform.Find("Padlock").gameObject.activeSelf);
 			Assert.True(Host.Find("Level_2", false).transform.Find("Padlock").gameObject.activeSelf);
-			o = Run(r, "click Level_1", "wait 1");
+			o = r.RunNew("click Level_1", "wait 1");
 			Assert.Contains("scene: minimal_story", o);
 			Assert.Equal(DifficultyManager.DifficultyLevel.hard, CrossLevelVariables.instance.difficulty);
 			Assert.Equal(1, CrossLevelVariables.instance.storyLevelNumber);
@@ -108,7 +94,7 @@ public class MenuJobsTests {
 	[Fact]
 	public void J4_EndlessDifficultyStartsTheEndlessRun() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "click ButtonPlay", "wait 1", "click Theme_synthrock", "click ButtonEndless", "wait 1", "click Difficulty_extreme", "wait 1", "prefs");
+			string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_synthrock", "click ButtonEndless", "wait 1", "click Difficulty_extreme", "wait 1", "prefs");
 			Assert.Contains("scene: synthrock_endless", o);
 			Assert.Contains("lastDifficulty=3", o);
 			Assert.Equal(DifficultyManager.DifficultyLevel.extreme, CrossLevelVariables.instance.difficulty);
@@ -119,14 +105,14 @@ public class MenuJobsTests {
 	public void J5_BuyingALockedThemeUnlocksOnlyWhenThePurchaseIsPaid() {
 		using (HostRun r = new HostRun("menu", o => o.platform = RuntimePlatform.Android)) {
 			try {
-				string o = Run(r, "click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "show ButtonStory", "show PriceTag",
+				string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "show ButtonStory", "show PriceTag",
 					"click ButtonStory", "wait 0.2", "show ButtonStory");
 				Assert.Contains("show PriceTag: active text=\"(0.99)\"", o);
 				Assert.Contains("Store: purchase theme.laserdance unpaid", o);
 				Assert.DoesNotContain("text=\"Story\"", o);
 				Assert.False(levelsDataManager.instance.isThemeUnlocked("laserdance"));
 				AppStore.answerPaid = true;
-				o = Run(r, "click ButtonStory", "wait 0.2", "show ButtonStory");
+				o = r.RunNew("click ButtonStory", "wait 0.2", "show ButtonStory");
 				Assert.Contains("Store: purchase theme.laserdance paid", o);
 				Assert.Contains("show ButtonStory: active text=\"Story\"", o);
 				Assert.True(levelsDataManager.instance.isThemeUnlocked("laserdance"));
@@ -139,9 +125,9 @@ public class MenuJobsTests {
 
 	[Fact]
 	public void J6_VolumeAndTogglesAreAppliedAndSaved() {
-		string data = Data();
+		string data = HostRun.NewDataDir();
 		using (HostRun r = new HostRun("menu", null, data)) {
-			string o = Run(r, "click ButtonOptions", "wait 1", "set MusicSlider 0.4", "show MenuMusic",
+			string o = r.RunNew("click ButtonOptions", "wait 1", "set MusicSlider 0.4", "show MenuMusic",
 				"click Option_graphics", "click EffectsToggle", "click VSyncToggle", "prefs");
 			Assert.Contains("show MenuMusic: active volume=0.40", o);
 			Assert.Contains("additionalEffects=0", o);
@@ -150,7 +136,7 @@ public class MenuJobsTests {
 			Assert.Equal(0, QualitySettings.vSyncCount);
 		}
 		using (HostRun r = new HostRun("menu", null, data)) {
-			string o = Run(r, "click ButtonOptions", "wait 1", "show MenuMusic", "show MusicSlider", "click Option_graphics", "show EffectsToggle");
+			string o = r.RunNew("click ButtonOptions", "wait 1", "show MenuMusic", "show MusicSlider", "click Option_graphics", "show EffectsToggle");
 			Assert.Contains("show MenuMusic: active volume=0.40", o);
 			Assert.Contains(" value=0.40 ", Shown(o, "MusicSlider"));
 			Assert.Contains(" enabled off ", Shown(o, "EffectsToggle"));
@@ -159,15 +145,15 @@ public class MenuJobsTests {
 
 	[Fact]
 	public void J7_LanguageSwitchRelabelsAndIsKept() {
-		string data = Data();
+		string data = HostRun.NewDataDir();
 		using (HostRun r = new HostRun("menu", null, data)) {
-			string o = Run(r, "click ButtonOptions", "wait 1", "click Option_language", "show LanguageTitle", "click Lang_German", "wait 0.1", "show LanguageTitle", "prefs");
+			string o = r.RunNew("click ButtonOptions", "wait 1", "click Option_language", "show LanguageTitle", "click Lang_German", "wait 0.1", "show LanguageTitle", "prefs");
 			Assert.Contains("show LanguageTitle: active text=\"Language\"", o);
 			Assert.Contains("show LanguageTitle: active text=\"Sprache\"", o);
 			Assert.Contains("Language=German", o);
 		}
 		using (HostRun r = new HostRun("menu", null, data)) {
-			string o = Run(r, "click ButtonOptions", "wait 1", "click Option_language", "show LanguageTitle");
+			string o = r.RunNew("click ButtonOptions", "wait 1", "click Option_language", "show LanguageTitle");
 			Assert.Contains("show LanguageTitle: active text=\"Sprache\"", o);
 		}
 	}
@@ -175,7 +161,7 @@ public class MenuJobsTests {
 	[Fact]
 	public void J8_ShipColourSaveEnabledOnlyOnChangeAndResetRestores() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "click ButtonShips", "wait 1", "show ButtonSaveShip", "click Color_2", "show RedSlider", "show ButtonSaveShip",
+			string o = r.RunNew("click ButtonShips", "wait 1", "show ButtonSaveShip", "click Color_2", "show RedSlider", "show ButtonSaveShip",
 				"set RedSlider 0.9", "show ButtonSaveShip", "click ButtonSaveShip", "show ButtonSaveShip", "prefs");
 			string[] save = Array.FindAll(o.Split('\n'), l => l.StartsWith("show ButtonSaveShip"));
 			Assert.Equal(4, save.Length);
@@ -185,7 +171,7 @@ public class MenuJobsTests {
 			Assert.Contains("disabled", save[3]);
 			Assert.Contains("show RedSlider: active sprite=slider color=(1,1,1,1) value=0.20", o);
 			Assert.Contains("PowerShip_c2_r=0.9", o);
-			o = Run(r, "click ButtonResetShip", "show RedSlider", "prefs");
+			o = r.RunNew("click ButtonResetShip", "show RedSlider", "prefs");
 			Assert.Contains("show RedSlider: active sprite=slider color=(1,1,1,1) value=0.20", o);
 			Assert.DoesNotContain("PowerShip_c", o);
 		}
@@ -200,15 +186,15 @@ public class MenuJobsTests {
 						{ "diff", "2" }, { "ver", "1" }, { "time", DateTime.UtcNow.ToString("o") } });
 				}
 			}
-			string o = Run(r, "click ButtonLeaderboards", "wait 0.5", "click LbDifficulty_hard", "wait 0.5", "show Row_0", "show Row_1", "show Row_2", "show ErrorLabel");
+			string o = r.RunNew("click ButtonLeaderboards", "wait 0.5", "click LbDifficulty_hard", "wait 0.5", "show Row_0", "show Row_1", "show Row_2", "show ErrorLabel");
 			Assert.Contains("show Row_0: active", o);
-			Assert.Equal("Bob", Text("Row_0", "Name"));
-			Assert.Equal("900", Text("Row_0", "Score"));
-			Assert.Equal("Ann", Text("Row_1", "Name"));
+			Assert.Equal("Bob", HostRun.Text("Row_0", "Name"));
+			Assert.Equal("900", HostRun.Text("Row_0", "Score"));
+			Assert.Equal("Ann", HostRun.Text("Row_1", "Name"));
 			Assert.Contains("show Row_2: inactive", o);
 			Assert.Contains("show ErrorLabel: inactive", o);
 			r.host.server.Stop();
-			o = Run(r, "click LbDifficulty_easy", "wait 0.5", "show ErrorLabel", "show Row_0");
+			o = r.RunNew("click LbDifficulty_easy", "wait 0.5", "show ErrorLabel", "show Row_0");
 			Assert.Contains("show ErrorLabel: active", o);
 			Assert.Contains("show Row_0: inactive", o);
 		}
@@ -217,13 +203,13 @@ public class MenuJobsTests {
 	[Fact]
 	public void J10_ArrowsSkipDisabledButtonsAndReturnClicks() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "wait 0.2", "show ButtonPlay", "key DownArrow", "show ButtonQuickPlay");
+			string o = r.RunNew("wait 0.2", "show ButtonPlay", "key DownArrow", "show ButtonQuickPlay");
 			Assert.EndsWith(" selected", Shown(o, "ButtonPlay"));
 			Assert.EndsWith(" selected", Shown(o, "ButtonQuickPlay"));
 			levelsDataManager.instance.unlockLevel("electronic", DifficultyManager.DifficultyLevel.easy, 2, true);
-			o = Run(r, "key UpArrow", "key Return", "wait 1", "click ButtonStory", "wait 1", "click LevelSet_easy", "select Level_0", "key RightArrow", "show Level_2");
+			o = r.RunNew("key UpArrow", "key Return", "wait 1", "click ButtonStory", "wait 1", "click LevelSet_easy", "select Level_0", "key RightArrow", "show Level_2");
 			Assert.EndsWith(" enabled pos=(240,0,0) rot=(0,0,0) selected", Shown(o, "Level_2"));
-			o = Run(r, "key Return", "wait 1");
+			o = r.RunNew("key Return", "wait 1");
 			Assert.Contains("scene: electronic_story", o);
 			Assert.Equal(2, CrossLevelVariables.instance.storyLevelNumber);
 		}
@@ -232,7 +218,7 @@ public class MenuJobsTests {
 	[Fact]
 	public void J11_VersionLabelLinkAndQuit() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "wait 0.1", "show VersionLabel", "click ButtonWebsite", "click ButtonQuit", "wait 1", "show ButtonPlay");
+			string o = r.RunNew("wait 0.1", "show VersionLabel", "click ButtonWebsite", "click ButtonQuit", "wait 1", "show ButtonPlay");
 			Assert.Contains("show VersionLabel: active text=\"v 1.0\"", o);
 			Assert.Contains("OpenURL: https://example.org/", o);
 			Assert.True(Simulation.quitRequested);

@@ -9,36 +9,23 @@ using Xunit;
 /// </summary>
 public class PlatformJobsTests {
 
-	static string Run(HostRun r, params string[] lines) {
-		int before = r.Output.Length;
-		return r.Run(lines).Substring(before);
-	}
-
-	static string Text(string obj, string child) {
-		return Host.Find(obj, false).transform.Find(child).GetComponent<UILabel>().text;
-	}
-
-	static string Data() {
-		return Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N"));
-	}
-
 	[Fact]
 	public void J22_SteamBestIsPostedShownAfterRestartAndSaveComesBackFromTheCloud() {
-		string data = Data();
+		string data = HostRun.NewDataDir();
 		string best;
 		using (HostRun r = new HostRun("electronic_endless", o => o.difficulty = "easy", data)) {
-			Match m = Regex.Match(Run(r, "key Return", "wait 8"), @"Steam score uploaded to electronic_0: (\d+) ");
+			Match m = Regex.Match(r.RunNew("key Return", "wait 8"), @"Steam score uploaded to electronic_0: (\d+) ");
 			Assert.True(m.Success);
 			best = m.Groups[1].Value;
 			Assert.NotEqual("0", best);
 		}
 		File.Delete(Path.Combine(data, "levels.dat"));
 		using (HostRun r = new HostRun("menu", o => o.difficulty = "easy", data)) {
-			string o = Run(r, "click ButtonLeaderboards", "wait 1", "show Row_0", "show Row_1");
+			string o = r.RunNew("click ButtonLeaderboards", "wait 1", "show Row_0", "show Row_1");
 			Assert.Contains("show Row_0: active", o);
 			Assert.Contains("show Row_1: inactive", o);
-			Assert.Equal("Player", Text("Row_0", "Name"));
-			Assert.Equal(best, Text("Row_0", "Score"));
+			Assert.Equal("Player", HostRun.Text("Row_0", "Name"));
+			Assert.Equal(best, HostRun.Text("Row_0", "Score"));
 			// The local best came from the cloud copy: the file was gone.
 			Assert.Equal(best, Host.Find("LocalScore", false).GetComponent<UILabel>().text);
 		}
@@ -47,8 +34,8 @@ public class PlatformJobsTests {
 	[Fact]
 	public void J22_SteamOverlayPausesTheRun() {
 		using (HostRun r = new HostRun("electronic_endless")) {
-			Assert.DoesNotContain("paused", Run(r, "key Return", "wait 1", "status"));
-			string o = Run(r, "key LeftShift+Tab", "status");
+			Assert.DoesNotContain("paused", r.RunNew("key Return", "wait 1", "status"));
+			string o = r.RunNew("key LeftShift+Tab", "status");
 			Assert.Contains("Steam overlay opened", o);
 			Assert.Contains("paused", o);
 		}
@@ -57,11 +44,11 @@ public class PlatformJobsTests {
 	[Fact]
 	public void J22_SteamAchievementsSetAndCleared() {
 		using (HostRun r = new HostRun("menu")) {
-			string o = Run(r, "click ButtonExtras", "wait 1", "click ButtonTestAchievements", "wait 0.1");
+			string o = r.RunNew("click ButtonExtras", "wait 1", "click ButtonTestAchievements", "wait 0.1");
 			Assert.Contains("Steam achievement set: endless_minimal_3", o);
 			Assert.Contains("Steam achievement set: levels_m_electronic_a", o);
 			Assert.DoesNotContain("cleared", o);
-			o = Run(r, "click ButtonRelockAchievements", "wait 0.1");
+			o = r.RunNew("click ButtonRelockAchievements", "wait 0.1");
 			Assert.Contains("Steam achievement cleared: endless_minimal_3", o);
 			Assert.DoesNotContain("Steam achievement set", o);
 		}
@@ -70,7 +57,7 @@ public class PlatformJobsTests {
 	[Fact]
 	public void J23_ServicesLoginRatingAndAchievementsGoThroughTheStandIn() {
 		using (HostRun r = new HostRun("menu", o => o.steam = false)) {
-			string o = Run(r, "click ButtonExtras", "wait 1", "click ButtonTestServices", "wait 0.1", "click ButtonTestRating", "wait 0.1",
+			string o = r.RunNew("click ButtonExtras", "wait 1", "click ButtonTestServices", "wait 0.1", "click ButtonTestRating", "wait 0.1",
 				"click ButtonTestAchievements", "wait 0.1");
 			Assert.Contains("Game services: login", o);
 			Assert.Contains("Game services: rating popup shown", o);
@@ -81,12 +68,12 @@ public class PlatformJobsTests {
 
 	[Fact]
 	public void J24_UnlocksAndScoresSurviveARestartEncrypted() {
-		string data = Data();
+		string data = HostRun.NewDataDir();
 		string score;
 		using (HostRun r = new HostRun("menu", o => o.platform = RuntimePlatform.Android, data)) {
 			try {
 				AppStore.answerPaid = true;
-				string o = Run(r, "click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "click ButtonStory", "wait 0.2",
+				string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "click ButtonStory", "wait 0.2",
 					"click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1", "key Return", "wait 8", "status");
 				score = Regex.Match(o, @"status: scene=laserdance_endless .* score=(\d+) ").Groups[1].Value;
 				Assert.NotEqual("0", score);
@@ -98,7 +85,7 @@ public class PlatformJobsTests {
 		Assert.DoesNotContain("laserdance", file);
 		Assert.Contains("unlock laserdance 1", Crypt.Decrypt(file));
 		using (HostRun r = new HostRun("menu", o => o.platform = RuntimePlatform.Android, data)) {
-			string o = Run(r, "click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "show ButtonStory");
+			string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "show ButtonStory");
 			Assert.Contains("show ButtonStory: active text=\"Story\"", o);
 			Assert.Equal(int.Parse(score), levelsDataManager.instance.getScore("laserdance", DifficultyManager.DifficultyLevel.easy, levelsDataManager.highScoreType.allTime));
 		}
@@ -112,7 +99,7 @@ public class PlatformJobsTests {
 			File.Delete(old);
 		}
 		using (HostRun r = new HostRun("menu")) {
-			Run(r, "wait 0.1", "key K");
+			r.RunNew("wait 0.1", "key K");
 		}
 		string[] shots = Directory.GetFiles(dir, "*screenshot1.png");
 		Assert.Single(shots);
