@@ -12,10 +12,12 @@ public class HostRun : IDisposable {
 
 	public Host host;
 	public string dataDir;
+	bool ownData;
 	StringWriter output = new StringWriter();
 	TextWriter oldOut;
 
 	public HostRun(string scene, Action<HostOptions> set = null, string data = null) {
+		ownData = data == null;
 		dataDir = data ?? NewDataDir();
 		HostOptions o = new HostOptions();
 		o.dataDir = dataDir;
@@ -60,5 +62,8 @@ public class HostRun : IDisposable {
 	public void Dispose() {
 		host.Stop();
 		Console.SetOut(oldOut);
+		if (ownData) {
+			Directory.Delete(dataDir, true);
+		}
 	}
 }
