@@ -59,7 +59,8 @@ public class LevelUI {
 		pause = Obj("PauseMenu", ui);
 		// Arrow keys and the gamepad move between the buttons.
 		Column(ActionButton("Resume", pause, "Resume", a => a.ActionUnpauseGame = true),
-			ActionButton("Restart", pause, "Restart", a => a.ActionQuickRestartLevel = true),
+			// A demo run cannot be restarted from the pause menu.
+			ActionButton("Restart", pause, "Restart", a => { a.ActionQuickRestartLevel = true; Add<DisableButtonIfDemo>(a.gameObject); }),
 			ActionButton("Reload", pause, "Reload", a => a.ActionReloadScene = true),
 			MenuButton("PauseMenuBack", pause));
 		pause.SetActive(false);

@@ -211,7 +211,8 @@ public class RunJobsTests {
 			Assert.True(CrossLevelVariables.instance.demoMode);
 			Assert.True(Host.Find("DemoWatermark", true) != null);
 			MovePlayer.TheInstance.noObstaclesMode = true;
-			r.Run("key Return", "wait 45");
+			Assert.Contains("show Restart: active text=\"Restart\" color=(0.5,0.5,0.5,1) disabled", r.RunNew("key Return", "wait 2", "key Escape", "show Restart"));
+			r.Run("click Resume", "wait 45");
 			Assert.True(GenerateCubes.TheInstance.endOfDemo);
 			Assert.Equal(MovePlayer.deadBy.falling, MovePlayer.TheInstance.causeOfDeath);
 			Assert.InRange(MovePlayer.TheInstance.diedAt, 300, 303);
