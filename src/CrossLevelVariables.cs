@@ -59,16 +59,6 @@ public class CrossLevelVariables : MonoBehaviour {
 		set { additionalEffectsEnabled = value; }
 	}
 
-	void Awake () {
-		// Saved choices of earlier sessions.
-		if (PlayerPrefs.HasKey("additionalEffects")) {
-			additionalEffectsEnabled = PlayerPrefs.GetInt("additionalEffects") == 1;
-		}
-		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("lastShip"))) {
-			shipName = PlayerPrefs.GetString("lastShip");
-		}
-	}
-
 	/// <summary>
 	/// The scene of the chosen theme and mode, e.g. "electronic_endless" or "synthrock_story".
 	/// </summary>
