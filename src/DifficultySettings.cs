@@ -87,8 +87,9 @@ public class DifficultySettings : MonoBehaviour
 
 	/// <summary>
 	/// Score of a run over emptyRows lead-in rows and the pattern that takes every multiplier tile
-	/// ('7'), scored as UpdateScore does: each row gives base x multiplier x this difficulty's
-	/// factor, and a row with a multiplier raises the multiplier (up to its cap) from that row on.
+	/// ('7'), scored as UpdateScore does: from row 1 (the start row is not scored) up to the finish,
+	/// each row gives base x multiplier x this difficulty's factor, and a row with a multiplier
+	/// raises the multiplier (up to its cap) from that row on.
 	/// </summary>
 	public int getMaxScore(string[] pattern, int emptyRows)
 	{
@@ -97,7 +98,7 @@ public class DifficultySettings : MonoBehaviour
 		int multiplier = 1;
 		int score = 0;
 
-		for (int row = 0; row < emptyRows + pattern.Length; row++)
+		for (int row = 1; row < emptyRows + pattern.Length; row++)
 		{
 			if (row >= emptyRows && pattern[row - emptyRows].IndexOf('7') >= 0)
 			{

@@ -29,6 +29,8 @@ public class ShipsManager : MonoBehaviour {
   }
 	// Use this for initialization
 	void Start () {
+    // The ship showing now is hidden here, as currentShip changes before selectShip runs.
+    ships[currentShip].gameObject.SetActive(false);
     currentShip = 0;
     // A saved name that matches no ship leaves ship 0 selected; if names repeat, the last match
     // wins.
@@ -40,8 +42,6 @@ public class ShipsManager : MonoBehaviour {
         }
       }
     }
-    // selectShip first hides the current ship, so this is also correct when the same index is
-    // selected again.
     selectShip(currentShip);
     setCurrentColor(0);
     started = true;

@@ -415,8 +415,7 @@ public class Steamworks : MonoBehaviour {
 		
 		string lbName = getLeaderboardName(theme, difficulty, mode);
 		
-		if( ! string.IsNullOrEmpty(lbName) )
-			loadScores( lbName, friendsOnly, aroundPlayer );
+		loadScores( lbName, friendsOnly, aroundPlayer );
 	}
 	
 	/// <summary>

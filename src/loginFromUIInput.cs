@@ -14,7 +14,7 @@ public class loginFromUIInput : MonoBehaviour {
 	
 	public void doLogin() {
 		if ( (inputField != null) && (!string.IsNullOrEmpty(inputField.value.Trim() ) ) ) {
-			
+			ServicesManager.instance.login();
 		}
 	}
 }

@@ -81,8 +81,8 @@ public class RunRulesTests {
 		using (HostRun r = new HostRun("electronic_story", o => { o.difficulty = "medium"; o.level = 0; o.steam = false; })) {
 			DifficultySettings s = DifficultyManager.TheInstance.currentDifficultySettings;
 			string[] rows = { "111111111", "111171111", "111111111", "711111117", "711111111", "111711111", "111117111", "111111711" };
-			// Per row 10 x multiplier x 1.5: two lead-in rows and one row at 1, then 2, 2, 3, 4, 5, 5, 5.
-			Assert.Equal(15 * 3 + 30 * 2 + 45 + 60 + 75 * 3, s.getMaxScore(rows, 2));
+			// Per row 10 x multiplier x 1.5 from row 1: one lead-in row and one row at 1, then 2, 2, 3, 4, 5, 5, 5.
+			Assert.Equal(15 * 2 + 30 * 2 + 45 + 60 + 75 * 3, s.getMaxScore(rows, 2));
 		}
 	}
 
