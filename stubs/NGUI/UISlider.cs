@@ -10,6 +10,13 @@ public class UISlider : MonoBehaviour {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float mValue = 1f;
 
+	// The onChange list runs once at start, with the starting value.
+	void Start() {
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = null;
+	}
+
 	public float value {
 		get { return mValue; }
 		set {
