@@ -69,9 +69,9 @@ public partial class Host {
 	}
 
 	/// <summary>
-	/// Loads the first scene (one of sceneList).
+	/// Loads the first scene (one of sceneList); false when it is a run on a theme not bought.
 	/// </summary>
-	public void Start(string scene) {
+	public bool Start(string scene) {
 		if (Array.IndexOf(sceneList, scene) < 0) {
 			throw new ArgumentException("unknown scene " + scene);
 		}
@@ -79,6 +79,8 @@ public partial class Host {
 			options.theme = scene.Substring(0, scene.IndexOf('_'));
 		}
 		Simulation.LoadScene(scene);
+		// The Try and Buy of the menu are the only ways into a theme that is not bought.
+		return options.theme == null || levelsDataManager.instance.isThemeUnlocked(options.theme);
 	}
 
 	void Build(string scene) {
@@ -108,6 +110,9 @@ public partial class Host {
 		if (options.level >= 0) {
 			clv.storyLevelNumber = options.level;
 		}
+		if (options.build != null) {
+			clv.buildType = (CrossLevelVariables.specialBuildType)Enum.Parse(typeof(CrossLevelVariables.specialBuildType), options.build, true);
+		}
 	}
 
 	/// <summary>
@@ -135,7 +140,7 @@ public partial class Host {
 	}
 
 	/// <summary>
-	/// Runs one script line: wait, key, hold, axis, click, select, set, show, prefs, status.
+	/// Runs one script line: wait, key, hold, axis, touch, joystick, click, select, set, show, prefs, status.
 	/// </summary>
 	public void Exec(string line) {
 		string l = line.Trim();
@@ -165,6 +170,12 @@ public partial class Host {
 			Run(F(w[3]));
 			Input.SetAxis(w[1], 0);
 			Step();
+			break;
+		case "touch":
+			TouchAt(F(w[1]), F(w[2]), F(w[3]));
+			break;
+		case "joystick":
+			Input.SetJoystickNames(arg);
 			break;
 		case "click":
 			Click(arg);
@@ -218,6 +229,24 @@ public partial class Host {
 		foreach (string name in names.Split('+')) {
 			Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true), down);
 		}
+	}
+
+	/// <summary>
+	/// A finger on the screen at (x, y) for that long, then lifted; the mouse position and button
+	/// follow it, as on a phone.
+	/// </summary>
+	void TouchAt(float x, float y, float seconds) {
+		Vector2 p = new Vector2 { x = x, y = y };
+		Input.SetMousePosition(new Vector3(x, y, 0));
+		Input.SetMouseButton(0, true);
+		Input.SetTouches(new Touch { position = p, phase = TouchPhase.Began });
+		Step();
+		Input.SetTouches(new Touch { position = p, phase = TouchPhase.Stationary });
+		Run(seconds);
+		Input.SetMouseButton(0, false);
+		Input.SetTouches(new Touch { position = p, phase = TouchPhase.Ended });
+		Step();
+		Input.SetTouches();
 	}
 
 	/// <summary>
@@ -340,6 +369,12 @@ public partial class Host {
 		GUITexture gt = go.GetComponent<GUITexture>();
 		if (gt != null) {
 			sb.Append(" texture=" + (gt.texture != null ? gt.texture.name : "none") + " alpha=" + gt.color.a.ToString("0.00", inv));
+		}
+		Renderer rend = go.GetComponent<Renderer>();
+		if (rend != null && rend.sharedMaterial != null) {
+			Material m = rend.sharedMaterial;
+			Texture main = m.GetTexture("_MainTex");
+			sb.Append(" material=" + m.name + " texture=" + (main != null ? main.name : "none") + " color=" + C(m.GetColor("_Color")));
 		}
 		AudioSource audio = go.GetComponent<AudioSource>();
 		if (audio != null) {

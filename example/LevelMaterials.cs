@@ -8,13 +8,29 @@ using static SceneKit;
 public class LevelMaterials {
 	public Material[] tunnel;
 	public Material tunnelLines, toroide, background, lasers, groundA, groundB, multiplier, warning, holeFill;
-	public Material[] obstacles, obstaclesDisintegrate;
-	public Material ship, shipDisintegrate, shield, ghost, vortex, vortexFade, sphere, sphereFade, beam;
+	public Material[] obstacles, obstaclesDisintegrate, ships;
+	public Material shipDisintegrate, shield, ghost, vortex, vortexFade, sphere, sphereFade, beam;
 	public Material checkpoint, finish, pickup, cylinder, cylinderSimple, bullet, deathRay, platform;
 	public Material ball, missile, enemy, sentinel, sentinelFade, deco;
 	public Material[] pickupTypes;
 
-	public LevelMaterials(string theme) {
+	// The ship materials, one per model (MenuScene.shipNames): assets, so one set for all the scenes
+	// of a host; the menu's shipColorsManager colours them and the run's ships wear them.
+	static Host shipsHost;
+	static Material[] shipMaterials;
+
+	public static Material[] Ships(Host host) {
+		if (host != shipsHost) {
+			shipsHost = host;
+			shipMaterials = new Material[MenuScene.shipNames.Length];
+			for (int i = 0; i < shipMaterials.Length; i++) {
+				shipMaterials[i] = Mat("Ship_" + MenuScene.shipNames[i]);
+			}
+		}
+		return shipMaterials;
+	}
+
+	public LevelMaterials(string theme, Host host) {
 		tunnel = new Material[] { Mat(theme + "_tunnel1"), Mat(theme + "_tunnel2") };
 		tunnelLines = Mat(theme + "_tunnelLines");
 		toroide = Mat(theme + "_toroide");
@@ -27,7 +43,7 @@ public class LevelMaterials {
 		holeFill = Mat("holeFilled");
 		obstacles = new Material[] { Mat("obstacle1"), Mat("obstacle2") };
 		obstaclesDisintegrate = new Material[] { Mat("obstacle1Disintegrate"), Mat("obstacle2Disintegrate") };
-		ship = Mat("ship");
+		ships = Ships(host);
 		shipDisintegrate = Mat("shipDisintegrate");
 		shield = Mat("shield");
 		ghost = Mat("ghost");

@@ -31,7 +31,8 @@ public class LevelPrefabs {
 		mf.poolAfterComplete = true;
 
 		// The death ray: a beam growing down its column from behind the camera, dissolving what
-		// stands in it (shield-collider layer); it is taken back two seconds after it fired.
+		// stands in it (shield-collider layer) and, through its core (obstacle layer), killing a
+		// ship there; it is taken back two seconds after it fired.
 		deathRayBeam = Template("DeathRayBeam");
 		Grow grow = Add<Grow>(deathRayBeam);
 		grow.vector = Vector3.forward;
@@ -42,6 +43,7 @@ public class LevelPrefabs {
 		GameObject beam = Obj("Beam", deathRayBeam);
 		Mesh(beam, mats.deathRay);
 		Box(beam, new Vector3(0.6f, 1, 1), new Vector3(0, 0, 0.5f), shieldLayer);
+		Box(Obj("Core", beam), new Vector3(0.6f, 1, 1), new Vector3(0, 0, 0.5f), obstacleLayer);
 
 		Tiles();
 		Checkpoints();
@@ -268,21 +270,21 @@ public class LevelPrefabs {
 	}
 
 	void Ships() {
-		string[] names = { "PowerShip", "ArrowShip", "DeltaShip" };
+		string[] names = MenuScene.shipNames;
 		ships = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++) {
-			ships[i] = Ship(names[i]);
+			ships[i] = Ship(names[i], mats.ships[i]);
 		}
 	}
 
 	/// <summary>
-	/// A ship model with everything MovePlayer finds under it after making it: hull, collider,
-	/// steering, trail, dissolve and the power-up effects.
+	/// A ship model with everything MovePlayer finds under it after making it: hull (in the ship's
+	/// material the menu colours), collider, steering, trail, dissolve and the power-up effects.
 	/// </summary>
-	GameObject Ship(string name) {
+	GameObject Ship(string name, Material mat) {
 		GameObject s = Obj(name, root);
 		s.layer = playerLayer;
-		MeshRenderer hull = Mesh(s, mats.ship);
+		MeshRenderer hull = Mesh(s, mat);
 		Box(s, new Vector3(0.6f, 0.4f, 0.8f), Vector3.zero, playerLayer);
 		Add<PlayerResizableCollider>(s);
 		Add<SteerShip>(s);

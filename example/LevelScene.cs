@@ -15,7 +15,7 @@ public static class LevelScene {
 	public static void Build(Host host, string theme, bool story) {
 		Persistent(host);
 
-		LevelMaterials mats = new LevelMaterials(theme);
+		LevelMaterials mats = new LevelMaterials(theme, host);
 		GameObject prefabs = Prefabs();
 
 		// Sound first: Voices, mixer and music are looked up by the others' Start.
@@ -57,12 +57,15 @@ public static class LevelScene {
 		Add<SetCylinderColorFromDifficulty>(looks).toroideMaterial = mats.toroide;
 		Add<SetTunnelTextureFromDifficulty>(looks).toroideMaterial = mats.toroide;
 		Add<setToroideColorFromDifficulty>(looks).toroideMaterial = mats.toroide;
-		SetExtremeGradient grad = Add<SetExtremeGradient>(looks);
-		grad.materialsToSet = new Material[] { mats.groundA, mats.groundB };
-		grad.textureProperties = new string[] { "_Gradient", "_Gradient" };
-		grad.musicProperties = new string[] { "_Cycle", "_Cycle" };
-		grad.normalGradient = Tex("Run/gradient_normal");
-		grad.extremeGradient = Tex("Run/gradient_extreme");
+		// Each difficulty's ground materials take the gradient of the difficulty played.
+		foreach (DifficultySettings ds in dm.settings) {
+			SetExtremeGradient grad = Add<SetExtremeGradient>(looks);
+			grad.materialsToSet = ds.groundMaterials;
+			grad.textureProperties = new string[] { "_Gradient", "_Gradient" };
+			grad.musicProperties = new string[] { "_Cycle", "_Cycle" };
+			grad.normalGradient = Tex("Run/gradient_normal");
+			grad.extremeGradient = Tex("Run/gradient_extreme");
+		}
 		SetTextureFromDifficulty texd = Add<SetTextureFromDifficulty>(looks);
 		texd.materialsToSet = new Material[] { mats.background };
 		texd.textureProperties = new string[] { "_MainTex" };
@@ -133,6 +136,9 @@ public static class LevelScene {
 		pool.objectPrefabs = p.all.ToArray();
 
 		GameObject ground = Obj("Ground");
+		// The camera hangs from the ground, so a quick restart (GenerateCubes.quickRestart) takes
+		// back a death ray fired along it.
+		cam.transform.parent = ground.transform;
 		GameObject tunnel = Obj("Tunnel");
 
 		GameObject gen = Obj("CubeGenerator");
@@ -263,13 +269,14 @@ public static class LevelScene {
 			s.cylinderTexture = Tex("Run/tunnel_" + name);
 			s.cylinderMaterials = mats.tunnel;
 			s.toroideColor = toroide[d];
-			s.groundMaterials = new Material[] { mats.groundA, mats.groundB };
+			// Ground and obstacle materials of this difficulty.
+			s.groundMaterials = Mats("Run/ground_" + name, theme + "_groundA_" + name, theme + "_groundB_" + name);
 			s.groundDecorationPattern = new string[] { "010010010010010010", "001001001001001001", "100100100100100100" };
 			s.staticObstacleMeshes = new Mesh[] { NewMesh("Cube"), NewMesh("Pyramid"), NewMesh("Prism") };
-			s.staticObstacleMaterials = mats.obstacles;
-			s.staticObstacleDisintegrateMaterials = mats.obstaclesDisintegrate;
-			s.musicMaterials = new Material[] { mats.groundA, mats.groundB };
-			s.musicMaterials2 = mats.obstacles;
+			s.staticObstacleMaterials = Mats("Run/obstacle_" + name, "obstacle1_" + name, "obstacle2_" + name);
+			s.staticObstacleDisintegrateMaterials = Mats("Run/obstacle_" + name, "obstacle1Disintegrate_" + name, "obstacle2Disintegrate_" + name);
+			s.musicMaterials = s.groundMaterials;
+			s.musicMaterials2 = s.staticObstacleMaterials;
 			s.musicMinimum = 0.2f;
 			s.musicMultiplier = 0.8f;
 			s.musicMinimum2 = 0.1f;
@@ -305,6 +312,18 @@ public static class LevelScene {
 			l.Add(Resources.Load(folder + n) as TextAsset);
 		}
 		return l.ToArray();
+	}
+
+	/// <summary>
+	/// Materials of those names with that main texture.
+	/// </summary>
+	static Material[] Mats(string texture, params string[] names) {
+		Material[] m = new Material[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			m[i] = Mat(names[i]);
+			m[i].SetTexture("_MainTex", Tex(texture));
+		}
+		return m;
 	}
 
 	static Mesh NewMesh(string name) {

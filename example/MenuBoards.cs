@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using static SceneKit;
@@ -51,11 +52,13 @@ public partial class MenuScene {
 		lm.desktopStaticObjects = new GameObject[] { board, typeLabel.gameObject, left.gameObject, right.gameObject };
 		lm.mobileStaticObjects = new GameObject[] { local };
 
-		// The theme popup sets the theme, then the board follows it.
+		// The theme popup sets the theme, then the board follows it; the theme saved for play
+		// comes back when the page closes.
 		UIPopupList themes = Popup("LbThemePopup", panel);
 		Add<LeaderboardsThemePopUp>(themes.gameObject).leaderboards = lm;
 		themes.onChange.Add(new EventDelegate(themeChanger, "setTheme"));
 		themes.onChange.Add(new EventDelegate(lm, "refresh"));
+		notifier.StartCoroutine(SavedThemeAfter(tab));
 		UIPopupList diffs = Popup("LbDifficultyPopup", panel);
 		Add<LeaderboardsDifficultyPopUp>(diffs.gameObject).leaderboards = lm;
 		// The difficulty buttons set the difficulty, then the board follows it.
@@ -75,6 +78,17 @@ public partial class MenuScene {
 		Row(left, right);
 		Column(right, buttons[1], back);
 		Add<ButtonStartSelected>(right.gameObject);
+	}
+
+	IEnumerator SavedThemeAfter(GameObject tab) {
+		bool shown = false;
+		while (true) {
+			yield return null;
+			if (shown && !tab.activeSelf) {
+				themeChanger.setTheme(PlayerPrefs.GetString("lastTheme"));
+			}
+			shown = tab.activeSelf;
+		}
 	}
 
 	void ExtrasTab() {

@@ -109,8 +109,10 @@ public partial class MenuScene {
 	}
 
 	UISlider VolumeSlider(string name, GameObject parent, VolumeSet.SoundType type, AudioSource target) {
+		// Made before the slider, so that it sets the slider from the saved volume before the
+		// slider's start saves the slider's value.
+		VolumeSet vs = Add<VolumeSet>(Obj(name + "Volume", parent));
 		UISlider s = Slider(name, parent, 1f);
-		VolumeSet vs = Add<VolumeSet>(s.gameObject);
 		vs.type = type;
 		vs.sliderController = s;
 		vs.targets = new AudioSource[] { target };
@@ -170,7 +172,8 @@ public partial class MenuScene {
 		sm.ships = new shipColorsManager[shipNames.Length];
 		for (int i = 0; i < shipNames.Length; i++) {
 			GameObject ship = Obj("Ship_" + shipNames[i], models);
-			Material m = Mat("Ship_" + shipNames[i]);
+			// The material the run's ship of that name wears.
+			Material m = LevelMaterials.Ships(host)[i];
 			Add<MeshFilter>(ship);
 			Add<MeshRenderer>(ship).sharedMaterial = m;
 			shipColorsManager c = Add<shipColorsManager>(ship);

@@ -66,6 +66,10 @@ public partial class MenuScene {
 		endlessButton = MakeButton(endless);
 		ButtonEndlessTrySwitch esw = Add<ButtonEndlessTrySwitch>(endless);
 		OnClick(endlessButton, esw, "doRightAction");
+		// The turntable sets the theme as a turn ends, telling no one: Story and Endless re-read it
+		// a few times a second, as they do on enable.
+		ssw.InvokeRepeating("checkLocked", 0.1f, 0.1f);
+		esw.InvokeRepeating("checkLocked", 0.1f, 0.1f);
 
 		UIButton info = TabButton("ButtonInfo", panel, "info", tabInfo);
 		GameObject divider = Sprite("Divider", panel, "divider").gameObject;
@@ -95,6 +99,7 @@ public partial class MenuScene {
 			tmenu.enableStory = true;
 			tmenu.enabledDifficulties = new bool[] { true, true, true, true };
 			OnClick(b, changer, "setTheme", theme);
+			OnClick(b, Add<ButtonSaveThemeOrDifficulty>(b.gameObject), "saveTheme");
 			OnClick(b, tpm, "changeTexture", Tex("Menu/Previews/" + theme));
 			vertical.Add(b.gameObject);
 			column.Add(b);
@@ -125,9 +130,17 @@ public partial class MenuScene {
 		themeKeys.backIndex = vertical.Count - 1;
 		themeKeys.backDisable = new GameObject[] { left.gameObject, right.gameObject };
 		themeKeys.lockNotificationObjects = new GameObject[] { lockNotice };
-		// Coming from the main page, the list starts on its first theme, with the choices it allows.
-		OnClick(playButton, themeKeys, "setVerticalButton", vertical[0]);
-		OnClick(playButton, themeKeys, "refreshHorizontalEnabled");
+		SetThemeKeys(playButton);
+	}
+
+	/// <summary>
+	/// Coming to the theme page, the list starts on its first theme, with the choices it allows.
+	/// The run's Menu button opens the endless or levels page without passing here, so their back
+	/// buttons set the keys too.
+	/// </summary>
+	void SetThemeKeys(UIButton b) {
+		OnClick(b, themeKeys, "setVerticalButton", themeKeys.verticalButtons[0]);
+		OnClick(b, themeKeys, "refreshHorizontalEnabled");
 	}
 
 	UIButton Arrow(string name, GameObject parent, KeyCode key, string method) {
@@ -173,8 +186,11 @@ public partial class MenuScene {
 		difficultyKeys.backIndex = 1;
 		difficultyKeys.startingHorizontal = 1;
 		difficultyKeys.backDisable = new GameObject[] { Sprite("DifficultyHighlight", panel, "highlight").gameObject };
-		// Coming from the theme page, the keys start on the difficulty row.
+		// Coming from the theme page, or opened by the run's Menu button, the keys start on the
+		// difficulty row.
 		OnClick(endlessButton, difficultyKeys, "setVerticalButton", difficultyRow);
+		difficultyKeys.setVerticalButton(difficultyRow);
+		SetThemeKeys(back);
 	}
 
 	/// <summary>
@@ -260,6 +276,7 @@ public partial class MenuScene {
 			Keys(b).selectOnRight = Keys(lb[0]);
 		}
 		UIButton back = BackButton("ButtonLevelsBack", tab, panel, tabThemes);
+		SetThemeKeys(back);
 		column.Add(back);
 		Column(column.ToArray());
 		Keys(lb[0]).selectOnLeft = Keys(sets[0].GetComponent<UIButton>());

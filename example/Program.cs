@@ -18,6 +18,7 @@ public partial class Host {
 			case "--no-steam": o.steam = false; break;
 			case "--data": o.dataDir = args[++i]; break;
 			case "--difficulty": o.difficulty = args[++i]; break;
+			case "--build": o.build = args[++i]; break;
 			case "--level": o.level = int.Parse(args[++i]); break;
 			case "--time": time = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
 			default:
@@ -43,7 +44,10 @@ public partial class Host {
 
 		Host host = new Host(o);
 		try {
-			host.Start(scene);
+			if (!host.Start(scene)) {
+				Console.Error.WriteLine("theme " + o.theme + " is not bought: buy it or try it from the menu");
+				return 2;
+			}
 			if (script != null) {
 				if (time > 0) {
 					host.timeLimit = time;
@@ -60,7 +64,7 @@ public partial class Host {
 
 	static int Usage(string error) {
 		Console.Error.WriteLine(error);
-		Console.Error.WriteLine("usage: SCENE [SCRIPT] [--platform NAME] [--no-steam] [--data DIR] [--difficulty NAME] [--level N] [--time SECONDS]");
+		Console.Error.WriteLine("usage: SCENE [SCRIPT] [--platform NAME] [--no-steam] [--data DIR] [--difficulty NAME] [--level N] [--build NAME] [--time SECONDS]");
 		Console.Error.WriteLine("scenes: " + string.Join(", ", sceneList));
 		return 2;
 	}

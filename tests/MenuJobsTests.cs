@@ -105,9 +105,11 @@ public class MenuJobsTests {
 	public void J5_BuyingALockedThemeUnlocksOnlyWhenThePurchaseIsPaid() {
 		using (HostRun r = new HostRun("menu", o => o.platform = RuntimePlatform.Android)) {
 			try {
-				string o = r.RunNew("click ButtonPlay", "wait 1", "click Theme_laserdance", "wait 0.2", "show ButtonStory", "show PriceTag",
-					"click ButtonStory", "wait 0.2", "show ButtonStory");
+				// The turntable turns from electronic to laserdance, which is not bought.
+				string o = r.RunNew("click ButtonPlay", "wait 1", "click ArrowRight", "wait 1", "show ButtonStory", "show PriceTag",
+					"show ButtonEndless", "click ButtonStory", "wait 0.2", "show ButtonStory");
 				Assert.Contains("show PriceTag: active text=\"(0.99)\"", o);
+				Assert.Contains("show ButtonEndless: active text=\"Try\"", o);
 				Assert.Contains("Store: purchase theme.laserdance unpaid", o);
 				Assert.DoesNotContain("text=\"Story\"", o);
 				Assert.False(levelsDataManager.instance.isThemeUnlocked("laserdance"));
@@ -125,6 +127,11 @@ public class MenuJobsTests {
 
 	[Fact]
 	public void J6_VolumeAndTogglesAreAppliedAndSaved() {
+		// A fresh install's first run plays at the music slider's starting value.
+		using (HostRun r = new HostRun("menu")) {
+			string o = r.RunNew("click ButtonPlay", "wait 1", "click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1", "show Music");
+			Assert.Contains("show Music: active volume=1.00 ", o);
+		}
 		string data = HostRun.NewDataDir();
 		using (HostRun r = new HostRun("menu", null, data)) {
 			string o = r.RunNew("click ButtonOptions", "wait 1", "set MusicSlider 0.4", "show MenuMusic",
@@ -174,6 +181,10 @@ public class MenuJobsTests {
 			o = r.RunNew("click ButtonResetShip", "show RedSlider", "prefs");
 			Assert.Contains("show RedSlider: active sprite=slider color=(1,1,1,1) value=0.20", o);
 			Assert.DoesNotContain("PowerShip_c", o);
+			// The run's ship wears the colours saved in the menu.
+			r.RunNew("set RedSlider 0.9", "click ButtonSaveShip", "click ButtonShipsBack", "wait 1", "click ButtonPlay", "wait 1",
+				"click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1");
+			Assert.Equal(0.9f, Host.Find("PowerShip(Clone)", true).renderer.sharedMaterial.GetColor("_C3").r);
 		}
 	}
 

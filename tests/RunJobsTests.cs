@@ -44,7 +44,8 @@ public class RunJobsTests {
 			Assert.True(mp.Column < 4);
 			Assert.Equal(15f, mp.GetComponentInChildren<SteerShip>().CurrentAngle);
 			Input.SetAxis("Horizontal", 0);
-			r.Run("axis Horizontal 1 1");
+			// A touch on the right half of the screen steers right.
+			r.Run("touch 1200 200 1");
 			Assert.True(mp.Column > 4);
 			r.Run("axis Horizontal 1 5");
 			Assert.Equal(5f, mp.transform.localPosition.x);
@@ -139,15 +140,21 @@ public class RunJobsTests {
 			Assert.True(last < 3);
 
 			r.Run("key Return", "wait 1");
-			Put("DeathRayTile", 4, mp.Row + 3);
+			Put("DeathRayTile", 0, mp.Row + 3);
 			r.Run("wait 1");
-			Assert.True(Host.Find("Warning8", true) != null);
+			Assert.True(Host.Find("Warning4", true) != null);
 			Assert.True(Host.Find("DeathRayBeam", true) == null);
 			r.Run("wait 4");
-			Assert.True(Host.Find("Warning8", true) == null);
+			Assert.True(Host.Find("Warning4", true) == null);
 			GameObject beam = Host.Find("DeathRayBeam", true);
-			Assert.Equal(4f, beam.transform.localPosition.x);
+			Assert.Equal(0f, beam.transform.localPosition.x);
 			Assert.Equal(Camera.main.transform, beam.transform.parent);
+			// It kills the ship in its column, and the quick restart takes it back.
+			Assert.True(mp.isDead);
+			Assert.Equal(MovePlayer.deadBy.collision, mp.causeOfDeath);
+			r.Run("wait 2");
+			Assert.True(Host.Find("DeathRayBeam", true) == null);
+			Assert.True(mp.AttractMode && !mp.isDead);
 		}
 	}
 
@@ -175,7 +182,10 @@ public class RunJobsTests {
 			Assert.Equal(1f, Time.timeScale);
 			Assert.True(mp.Row > row);
 
-			r.Run("key Escape", "click PauseMenuBack", "wait 1");
+			// A touch at the top of the screen pauses too.
+			r.Run("touch 640 700 0.1");
+			Assert.True(mp.IsPaused);
+			r.Run("click PauseMenuBack", "wait 1");
 			Assert.Equal("menu", r.host.sceneName);
 			Assert.True(Host.Find("TabEndless", true) != null);
 		}
@@ -184,12 +194,14 @@ public class RunJobsTests {
 	[Fact]
 	public void J18_FinishingAStoryLevelShowsVictorySavesStarsAndUnlocksTheNext() {
 		using (var r = new HostRun("electronic_story", o => { o.difficulty = "easy"; o.level = 0; o.steam = false; })) {
-			r.Run("wait 2", "key Return", "wait 15");
+			// Flawless: both multiplier tiles (column 4, then one step right for column 5) and no crash.
+			r.Run("wait 2", "key Return", "wait 4.5", "axis Horizontal 1 0.18", "wait 10");
 			MovePlayer mp = MovePlayer.TheInstance;
 			int score = UpdateScore.TheInstance.currentScore;
 			starsManager stars = Host.Find("VictoryScreen", true).GetComponent<starsManager>();
 			Assert.Equal(MovePlayer.deadBy.victory, mp.causeOfDeath);
-			Assert.InRange(stars.stars, 1, 4);
+			Assert.Equal(GenerateCubes.TheInstance.currentLevelMaxScore, score);
+			Assert.Equal(4, stars.stars);
 			Assert.Equal(mp.Stars, stars.stars);
 			Assert.Equal(score.ToString(), Host.Find("VictoryScore", true).GetComponent<UILabel>().text);
 			levelsDataManager data = levelsDataManager.instance;
@@ -239,19 +251,23 @@ public class RunJobsTests {
 	}
 
 	[Fact]
-	public void J21_TunnelGroundAndLaserLooksFollowTheDifficulty() {
-		Assert.Equal("tunnel_easy gradient_normal laser_a laser_a", Looks("easy"));
-		Assert.Equal("tunnel_extreme gradient_extreme laser_c laser_a", Looks("extreme"));
+	public void J21_TunnelGroundObstacleLaserAndToroidLooksFollowTheDifficulty() {
+		AssertLooks("easy", "(0,1,0.5,1)", "gradient_normal laser_a laser_a");
+		AssertLooks("extreme", "(1,0,0.3,1)", "gradient_extreme laser_c laser_a");
 	}
 
-	static string Looks(string difficulty) {
+	static void AssertLooks(string difficulty, string toroidColor, string gradientAndLasers) {
 		using (var r = new HostRun("electronic_endless", o => { o.difficulty = difficulty; o.steam = false; })) {
-			r.Run("wait 2");
-			Material background = Host.Find("Background", true).renderer.sharedMaterial;
-			Material ground = Host.Find("GroundTile", true).GetComponentInChildren<SetGroundMaterialFromDifficulty>().renderer.sharedMaterial;
+			string shown = r.RunNew("wait 2", "show Background", "show Tile", "show Block", "show Toroide");
+			Assert.Contains("show Background: active material=electronic_background texture=tunnel_" + difficulty + " ", shown);
+			Assert.Contains("show Tile: active material=electronic_groundA_" + difficulty + " texture=ground_" + difficulty + " ", shown);
+			Assert.Contains("show Block: active material=obstacle1_" + difficulty + " texture=obstacle_" + difficulty + " ", shown);
+			Assert.Contains("texture=tunnel_" + difficulty + " color=" + toroidColor, shown);
+			// The ground's gradient and the lasers' textures are not the main texture that show prints.
+			Material ground = Host.Find("Tile", true).renderer.sharedMaterial;
 			Material lasers = Host.Find("Lasers", true).renderer.sharedMaterial;
-			return background.GetTexture("_MainTex").name + " " + ground.GetTexture("_Gradient").name + " "
-				+ lasers.GetTexture("_L1").name + " " + lasers.GetTexture("_L3").name;
+			Assert.Equal(gradientAndLasers, ground.GetTexture("_Gradient").name + " "
+				+ lasers.GetTexture("_L1").name + " " + lasers.GetTexture("_L3").name);
 		}
 	}
 }
