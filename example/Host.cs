@@ -69,7 +69,8 @@ public partial class Host {
 	}
 
 	/// <summary>
-	/// Loads the first scene (one of sceneList); false when it is a run on a theme not bought.
+	/// Loads the first scene (one of sceneList), unless it is a run on a theme that the save data
+	/// does not hold open (false): the menu's Try and Buy are the only ways into those.
 	/// </summary>
 	public bool Start(string scene) {
 		if (Array.IndexOf(sceneList, scene) < 0) {
@@ -78,9 +79,12 @@ public partial class Host {
 		if (scene.Contains("_")) {
 			options.theme = scene.Substring(0, scene.IndexOf('_'));
 		}
+		// The save data is read before anything of the scene is made; loading the scene sweeps it away.
+		if (options.theme != null && !new GameObject("LevelsData").AddComponent<levelsDataManager>().isThemeUnlocked(options.theme)) {
+			return false;
+		}
 		Simulation.LoadScene(scene);
-		// The Try and Buy of the menu are the only ways into a theme that is not bought.
-		return options.theme == null || levelsDataManager.instance.isThemeUnlocked(options.theme);
+		return true;
 	}
 
 	void Build(string scene) {
