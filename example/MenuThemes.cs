@@ -175,6 +175,7 @@ public partial class MenuScene {
 		Row(buttons);
 		Add<ButtonStartSelected>(row[1]);
 		UIButton back = BackButton("ButtonEndlessBack", tab, panel, tabThemes);
+		OnClick(back, turntable, "setPreview");
 		foreach (UIButton b in buttons) {
 			Keys(b).selectOnDown = Keys(back);
 		}
@@ -276,6 +277,7 @@ public partial class MenuScene {
 			Keys(b).selectOnRight = Keys(lb[0]);
 		}
 		UIButton back = BackButton("ButtonLevelsBack", tab, panel, tabThemes);
+		OnClick(back, turntable, "setPreview");
 		SetThemeKeys(back);
 		column.Add(back);
 		Column(column.ToArray());
@@ -335,6 +337,9 @@ public partial class MenuScene {
 		ms.mode = m;
 		ms.difficultyButtons = difficultyButtons;
 		ms.selectOnClick = Keys(difficultyButtons[1]);
+		ButtonSetGameMode sm = Add<ButtonSetGameMode>(b.gameObject);
+		sm.mode = m;
+		OnClick(b, sm, "setGameMode");
 		mainMenuTabInfo ti = Add<mainMenuTabInfo>(b.gameObject);
 		ti.myID = 0;
 		ti.targetID = 1;

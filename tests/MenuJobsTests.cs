@@ -69,6 +69,12 @@ public class MenuJobsTests {
 			Assert.Contains("lastTheme=laserdance", o);
 			Assert.Equal("laserdance", CrossLevelVariables.instance.theme);
 		}
+		// After a run's Menu, Back from the endless page previews the turntable as Play does.
+		using (HostRun r = new HostRun("electronic_endless")) {
+			string o = r.RunNew("key Return", "wait 1", "key Escape", "wait 0.3", "click PauseMenuBack", "wait 2",
+				"click ButtonEndlessBack", "wait 1", "click ArrowRight", "wait 1.5", "show ThemeName");
+			Assert.Contains("show ThemeName: active text=\"laserdance\"", o);
+		}
 	}
 
 	[Fact]

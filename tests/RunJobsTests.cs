@@ -229,6 +229,11 @@ public class RunJobsTests {
 			Assert.Equal(MovePlayer.deadBy.falling, MovePlayer.TheInstance.causeOfDeath);
 			Assert.InRange(MovePlayer.TheInstance.diedAt, 300, 303);
 			Assert.True(Host.Find("EndOfDemoScreen", true) != null);
+			// A free theme chosen through the quick-play panel leaves demo mode.
+			r.Run("click EndOfDemoMenu", "wait 2", "click ButtonEndlessBack", "wait 1", "click ButtonThemesBack", "wait 1", "click ButtonQuickPlay", "wait 1",
+				"set QuickThemePopup electronic", "click QuickEndless", "wait 1", "click QuickDifficulty_easy", "click QuickStart", "wait 1");
+			Assert.Equal("electronic_endless", r.host.sceneName);
+			Assert.False(CrossLevelVariables.instance.demoMode);
 		}
 	}
 
