@@ -111,7 +111,6 @@ public partial class MenuScene {
 		Add<backgroundCameraTweenManager>(camGo);
 
 		FixCameraAspectRatio fix = Add<FixCameraAspectRatio>(Obj("AspectRatio"));
-		fix.destroyIfMobile = false;
 		fix.camerasToAdjust = new Camera[] { uiCamera, backgroundCamera };
 		fix.NGUIRoot = root.GetComponent<UIRoot>();
 		fix.scriptsToNotify = new MonoBehaviour[0];

@@ -72,7 +72,7 @@ public class DisintegrateMaterial : MonoBehaviour {
         if (replicateMusic) {
             // Copies the music hue value from the original material so the dissolving block keeps
             // the same tint.
-            _disMaterial.SetFloat("Music1_", originalMaterial.GetFloat("_Music1"));
+            _disMaterial.SetFloat("_Music1", originalMaterial.GetFloat("_Music1"));
         }
 
         // Both properties restart from their offsets on every call, so a repeated disintegrate

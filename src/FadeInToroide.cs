@@ -3,8 +3,8 @@ using System.Collections;
 
 public class FadeInToroide : MonoBehaviour {
 
-	public float disappearDistance = 10f;	//Z value where player should see it
-	public float appearDistance = 20f;	//Z value where player should see it
+	public float disappearDistance = 20f;	//Z value where player should see it
+	public float appearDistance = 10f;	//Z value where player should see it
 	public float freq = 0.02f;
 
 	private Transform myTransform;
@@ -17,7 +17,7 @@ public class FadeInToroide : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		// Negative with the defaults (10 - 20 = -10).
+		// 10 with the defaults (20 - 10).
 		range = disappearDistance - appearDistance;
 		myTransform = this.gameObject.transform;
 		// Reading .material gives this object its own copy, so each one fades on its own.
@@ -39,7 +39,7 @@ public class FadeInToroide : MonoBehaviour {
         dist = myTransform.position.z - playerTransform.position.z;	//this is why I keep playerTransform as a separate var
 		while (dist > appearDistance) {
 			if (dist < disappearDistance) {
-				// Alpha rises as the distance drops, for example dist 15 gives 1 - (15 - 20) / -10
+				// Alpha rises as the distance drops, for example dist 15 gives 1 - (15 - 10) / 10
 				// = 0.5.
 				a = 1f - (dist - appearDistance)/range;
 				affectedMaterial.SetFloat("_Alpha", a);

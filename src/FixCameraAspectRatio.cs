@@ -25,8 +25,9 @@ public class FixCameraAspectRatio : MonoBehaviour {
     private bool _toNotify;
 
     void Awake() {
-        // With the default true, this object is removed and no camera is adjusted.
-        if (destroyIfMobile)
+        // With the default true, this object is removed on a mobile platform and no camera is
+        // adjusted there.
+        if (destroyIfMobile && keyboardControlImprove.isMobile)
             Destroy(gameObject);
         else {
         _toNotify = false;

@@ -86,8 +86,7 @@ public class GenerateCubes : MonoBehaviour
 		public int StartRow { get; private set; }
 		public int Length { get; private set; }
 		/// <summary>
-		/// Inclusive end as used by getPatterInfosAtRow: a row equal to StartRow + Length still
-		/// matches this entry.
+		/// The row after the pattern's last, where the next pattern starts.
 		/// </summary>
 		public int EndRow { get { return StartRow + Length; } }
 	}
@@ -128,8 +127,8 @@ public class GenerateCubes : MonoBehaviour
 		
 		groundParentTransform = groundParent.transform;
 		
-		// Rows 0..rowsAhead-1 are not built by the loop in TheUpdate, which starts at previousRow.
-		previousRow = rowsAhead;
+		// Row 0 is built below, so the loop in TheUpdate starts at row 1.
+		previousRow = 1;
 		totRows = 0;
 		
 		_multiplierAt = _multiplierIncrease = DifficultyManager.TheInstance.currentDifficultySettings.scoreMultiplierDist;
@@ -306,9 +305,9 @@ public class GenerateCubes : MonoBehaviour
 	{
 		foreach(PatternInfos tmp in _generatedPatterns)
 		{
-			// Assumes entries are in ascending row order; stops at the first pattern ending at or
-			// after the row.
-			if(tmp.EndRow >= row)
+			// Assumes entries are in ascending row order; stops at the first pattern ending after
+			// the row.
+			if(tmp.EndRow > row)
 			{
 				if(tmp.StartRow <= row)
 				{

@@ -22,7 +22,7 @@ public class MoveForward : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// TimeManipulation scales speed together with the player's time effects.
-		myTransform.Translate(myTransform.forward*speed*Time.deltaTime*MovePlayer.TheInstance.TimeManipulation);
+		myTransform.Translate(Vector3.forward*speed*Time.deltaTime*MovePlayer.TheInstance.TimeManipulation);
 	}
 	
 	void CheckTooFar()

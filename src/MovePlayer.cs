@@ -958,7 +958,7 @@ public class MovePlayer : MonoBehaviour
         if (UpdateScore.TheInstance.enterName) {
             _dontTriggerFocusEvent = true;
             yield return new WaitForSeconds(Mathf.Min(2, waitTime));
-            waitTime--;
+            waitTime -= Mathf.Min(2, waitTime);
             NetworkScores.TheInstance.showEnterName();
             while (!NetworkScores.TheInstance.doneSendingScore) {
                 yield return new WaitForSeconds(0.5f);

@@ -43,7 +43,7 @@ public class SetExtremeGradient : MonoBehaviour
 	}
 	
 	void Update () {
-		if (DifficultyManager.TheInstance.currentDifficulty == DifficultyManager.DifficultyLevel.extreme) {
+		if (DifficultyManager.TheInstance != null && DifficultyManager.TheInstance.currentDifficulty == DifficultyManager.DifficultyLevel.extreme) {
 			iter = 0;
 			while (iter < materialsToSet.Length) {
 				// One shared value is advanced once per material, so with n materials it cycles n

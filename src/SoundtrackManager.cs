@@ -13,7 +13,7 @@ public class SoundtrackManager : MonoBehaviour {
 		myAudio = audio;
 		waitingSong = myAudio.clip;
 		TheInstance = this;
-		myAudio.volume = PlayerPrefs.GetFloat("musicVolume");
+		myAudio.volume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		myAudio.Play ();
 	}
 
@@ -24,7 +24,7 @@ public class SoundtrackManager : MonoBehaviour {
 
 	public void Play() {
 		StopAllCoroutines ();
-		myAudio.volume = PlayerPrefs.GetFloat("musicVolume");
+		myAudio.volume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		// A single looping song with no intro plays directly from an entry point; every other
 		// setup runs the intro-then-playlist coroutine.
 		if(DifficultyManager.TheInstance.currentDifficultySettings.introSong == null && DifficultyManager.TheInstance.currentDifficultySettings.songs.Length == 1){
@@ -53,7 +53,7 @@ public class SoundtrackManager : MonoBehaviour {
 			yield return new WaitForSeconds(time / 10);
 		}
 		myAudio.Stop ();
-		myAudio.volume = PlayerPrefs.GetFloat("musicVolume");
+		myAudio.volume = PlayerPrefs.GetFloat("musicVolume", 1f);
 	}
 
 	public bool isPlaying {
@@ -102,10 +102,11 @@ public class SoundtrackManager : MonoBehaviour {
 
 	/// <summary>
 	/// Cancels any playlist or fade coroutine before looping the waiting song, otherwise a pending
-	/// coroutine would swap the clip back.
+	/// coroutine would swap the clip back; the stored volume a cut fade would restore is set here.
 	/// </summary>
 	public void quickRestart(){
 		StopAllCoroutines ();
+		myAudio.volume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		myAudio.clip = waitingSong;
 		myAudio.loop = true;
 		myAudio.Play ();

@@ -52,6 +52,7 @@ public class TakeScreenshot : MonoBehaviour
 					byte[] bytes = screenShot.EncodeToPNG();
 					string filename = path;
 					System.IO.File.WriteAllBytes(filename, bytes);
+					Destroy(screenShot);
 				}
 			}
 			else

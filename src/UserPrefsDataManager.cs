@@ -42,7 +42,11 @@ public class UserPrefsDataManager : MonoBehaviour {
 			var xOuter = new XmlDocument();
 			// A null resolver stops the document from fetching external resources while loading.
 			xOuter.XmlResolver = null;
-			xOuter.Load(FileName);
+			try {
+				xOuter.Load(FileName);
+			} catch (XmlException) {
+				return false;
+			}
 			foreach(XmlNode n2 in xOuter.GetElementsByTagName("Preferences")) {
 				foreach(XmlNode n in n2.ChildNodes) {
 					switch (n.Name){
@@ -62,8 +66,8 @@ public class UserPrefsDataManager : MonoBehaviour {
 					}
 				}
 			}
-			// Success means only that the file exists; a malformed file throws from Load instead
-			// of returning false.
+			// Success means the file exists and reads as XML; a malformed file returns false, so
+			// Awake saves the defaults over it.
 			success = true;
 		}
 		return success;

@@ -107,9 +107,9 @@ public class Voices : MonoBehaviour
 	
 	void Start()
 	{
-		// A start time of zero means the soundtrack waits only for the length of the begin clip,
-		// measured from scene start.
-		this._startTime = 0;
+		// The soundtrack waits for the length of the begin clip, measured from now, so a quick
+		// restart waits again.
+		this._startTime = Time.time;
 		this._soundToPlay = null;
 		this._soundtrackStarted = false;
 	}
@@ -132,8 +132,7 @@ public class Voices : MonoBehaviour
 
         this.levelCompleted = loadAudioClip(this.levelCompletedResources);
 
-        // With no countdown names, countdown stays null, so PlayCountdown and unloadResources
-        // would throw on it.
+        // With no countdown names, countdown stays null; PlayCountdown then returns 0.
         if (this.countdownResources.Length > 0)
         {
             this.countdown = new AudioClip[this.countdownResources.Length];
@@ -369,7 +368,7 @@ public class Voices : MonoBehaviour
 	/// </summary>
 	public float PlayCountdown(int number)
 	{
-		if (this.countdown.Length > number && this.countdown[number] != null)
+		if (this.countdown != null && this.countdown.Length > number && this.countdown[number] != null)
 		{
 			this.myAudio.PlayOneShot(this.countdown[number]);
 			return countdown[number].length;

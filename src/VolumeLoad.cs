@@ -14,12 +14,12 @@ public class VolumeLoad : MonoBehaviour {
 			switch(target)
 			{
 			case SoundType.music:
-				// An unsaved key reads 0, which mutes the source.
-				this.audio.volume = PlayerPrefs.GetFloat ("musicVolume");
+				// An unsaved key reads full volume, as the settings slider starts.
+				this.audio.volume = PlayerPrefs.GetFloat ("musicVolume", 1f);
 				this.audio.Play ();
 				break;
 			case SoundType.sfx:
-				this.audio.volume = PlayerPrefs.GetFloat ("sfxVolume");
+				this.audio.volume = PlayerPrefs.GetFloat ("sfxVolume", 1f);
 				// Also applies the effects volume to NGUI sounds.
 				NGUITools.soundVolume = this.audio.volume;
 				break;

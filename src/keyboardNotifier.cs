@@ -43,7 +43,7 @@ public class keyboardNotifier : MonoBehaviour {
 
   void notify (KeyCode key) {
     foreach (GameObject obj in objectsToNotify) {
-      if (obj.activeSelf) {
+      if (obj != null && obj.activeSelf) {
         obj.SendMessage("OnKey",key,SendMessageOptions.DontRequireReceiver);
       }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class myUIButtonKeys : UIButtonKeys {
 	
@@ -7,6 +8,8 @@ public class myUIButtonKeys : UIButtonKeys {
 	UIButton rightButton;
 	UIButton leftButton;
 	UIButton clickButton;
+	// The buttons a key is being passed through, so a loop of disabled buttons ends.
+	static List<myUIButtonKeys> passing = new List<myUIButtonKeys>();
 	
 	void Awake()
 	{
@@ -28,15 +31,14 @@ public class myUIButtonKeys : UIButtonKeys {
 	
 	void OnKey (KeyCode key)
 	{
-		if (enabled && NGUITools.GetActive(gameObject))
+		if (enabled && NGUITools.GetActive(gameObject) && !passing.Contains(this))
 		{
 			
 			switch (key)
 			{
 			case KeyCode.LeftArrow:
-					// A disabled target forwards the same key to itself, so navigation skips over
-					// it; a chain of disabled buttons pointing back at each other would recurse
-					// without end.
+					// A disabled target is passed the same key, so navigation skips over it; a
+					// chain of disabled buttons pointing back at each other stops where it loops.
 					if (leftButton != null) {
 					if(leftButton.isEnabled)
 					{
@@ -45,7 +47,7 @@ public class myUIButtonKeys : UIButtonKeys {
 					}
 					else
 					{
-						selectOnLeft.SendMessage("OnKey", KeyCode.LeftArrow);
+						passOn(selectOnLeft, KeyCode.LeftArrow);
 					}
 				}
 				else {
@@ -66,7 +68,7 @@ public class myUIButtonKeys : UIButtonKeys {
 					}
 					else
 					{
-						selectOnRight.SendMessage("OnKey", KeyCode.RightArrow);
+						passOn(selectOnRight, KeyCode.RightArrow);
 					}
 				}
 				else {
@@ -85,7 +87,7 @@ public class myUIButtonKeys : UIButtonKeys {
 					}
 					else
 					{
-						selectOnUp.SendMessage("OnKey", KeyCode.UpArrow);
+						passOn(selectOnUp, KeyCode.UpArrow);
 					}
 				}
 				else {
@@ -104,7 +106,7 @@ public class myUIButtonKeys : UIButtonKeys {
 					}
 					else
 					{
-						selectOnDown.SendMessage("OnKey", KeyCode.DownArrow);
+						passOn(selectOnDown, KeyCode.DownArrow);
 					}
 				}
 				else {
@@ -127,6 +129,13 @@ public class myUIButtonKeys : UIButtonKeys {
 				break;
 			}
 		}
+	}
+	
+	void passOn(UIButtonKeys target, KeyCode key)
+	{
+		passing.Add(this);
+		target.SendMessage("OnKey", key);
+		passing.Remove(this);
 	}
 	
 	void OnClick()

@@ -112,7 +112,7 @@ public class playerVortex : PowerUpEffect
 
 	IEnumerator disableSphere() {
 		setMaterials(fadeMaterial);
-		while (currValue1 < 1 && currValue2 < 1) {
+		while (currValue1 < 1 || currValue2 < 1) {
 			currValue1 += step * MovePlayer.TheInstance.TimeManipulation;
 			currValue2 += step * MovePlayer.TheInstance.TimeManipulation;
 			fadeMaterial.SetFloat(disintegrateProperty1, currValue1);

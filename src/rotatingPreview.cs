@@ -177,6 +177,8 @@ public class rotatingPreview : MonoBehaviour {
 	public void hide() {
 		if(currentState == state.preview || currentState == state.idle) {
 			if (mainMenuTabManager.instance.acting==false) {
+				// Stops a pending doSetIdle, as setPreview does.
+				StopAllCoroutines();
 				currentState = state.hidden;
 				myTP.style = UITweener.Style.Once;
 				myTP.from = myTransform.position;

@@ -137,13 +137,13 @@ public class themeSelectKeyboardControl : MonoBehaviour {
 					}
 					currentHorizontal = i;
 					setSelectedHorizontal(horizontalButtons[currentHorizontal]);
+				}else{
+					if(currentHorizontal>=0){
+						setUnselectedHorizontal(horizontalButtons[currentHorizontal]);
+					}
+					currentHorizontal = 0;
+					setSelectedHorizontal(horizontalButtons[currentHorizontal]);
 				}
-			}else if(horizontalEnabled[i]){
-				if(currentHorizontal>=0){
-					setUnselectedHorizontal(horizontalButtons[currentHorizontal]);
-				}
-				currentHorizontal = 0;
-				setSelectedHorizontal(horizontalButtons[currentHorizontal]);
 			}
 		}
 	}

@@ -133,10 +133,15 @@ public class MenuJobsTests {
 
 	[Fact]
 	public void J6_VolumeAndTogglesAreAppliedAndSaved() {
-		// A fresh install's first run plays at the music slider's starting value.
+		// A fresh install's first run plays at the music slider's starting value, from the menu's
+		// first frame on, and so does a level started straight away.
 		using (HostRun r = new HostRun("menu")) {
-			string o = r.RunNew("click ButtonPlay", "wait 1", "click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1", "show Music");
+			string o = r.RunNew("show MenuMusic", "click ButtonPlay", "wait 1", "click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1", "show Music");
+			Assert.Contains("show MenuMusic: active volume=1.00 ", o);
 			Assert.Contains("show Music: active volume=1.00 ", o);
+		}
+		using (HostRun r = new HostRun("electronic_endless", o => o.steam = false)) {
+			Assert.Contains("show Music: active volume=1.00 ", r.RunNew("wait 1", "show Music"));
 		}
 		string data = HostRun.NewDataDir();
 		using (HostRun r = new HostRun("menu", null, data)) {
@@ -192,6 +197,14 @@ public class MenuJobsTests {
 				"click ButtonEndless", "wait 1", "click Difficulty_easy", "wait 1");
 			Assert.Equal(0.9f, Host.Find("PowerShip(Clone)", true).renderer.sharedMaterial.GetColor("_C3").r);
 		}
+		// Out and quickly in again: the ship shown before and the turntable that had begun to come
+		// back stay hidden.
+		using (HostRun r = new HostRun("menu")) {
+			string o = r.RunNew("click ButtonShips", "wait 1", "click ButtonNextShip", "click ButtonShipsBack", "wait 0.4", "click ButtonShips", "wait 3",
+				"show Ship_ArrowShip", "show Turntable");
+			Assert.Contains("show Ship_ArrowShip: inactive", o);
+			Assert.Contains("show Turntable: active pos=(0,-10,5) ", o);
+		}
 	}
 
 	[Fact]
@@ -229,6 +242,21 @@ public class MenuJobsTests {
 			o = r.RunNew("key Return", "wait 1");
 			Assert.Contains("scene: electronic_story", o);
 			Assert.Equal(2, CrossLevelVariables.instance.storyLevelNumber);
+		}
+		// Two disabled buttons pointing at each other end the key's way on the button it left.
+		using (HostRun r = new HostRun("menu")) {
+			myUIButtonKeys[] k = new myUIButtonKeys[3];
+			for (int i = 0; i < 3; i++) {
+				k[i] = new GameObject("Loop_" + i).AddComponent<myUIButtonKeys>();
+				k[i].gameObject.AddComponent<UIButton>().isEnabled = i == 0;
+			}
+			k[0].selectOnRight = k[1];
+			k[1].selectOnRight = k[2];
+			k[2].selectOnRight = k[1];
+			r.Run("wait 0.1");
+			UICamera.selectedObject = k[0].gameObject;
+			r.Run("key RightArrow");
+			Assert.Equal(k[0].gameObject, UICamera.selectedObject);
 		}
 	}
 

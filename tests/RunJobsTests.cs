@@ -110,6 +110,12 @@ public class RunJobsTests {
 			r.Run("wait 30");
 			Assert.False(mp.powerUpShield.isActiveOrDissolving);
 			Assert.False(Host.Find("ShieldCountdown", false).GetComponent<UISprite>().enabled);
+			// A bullet flies along its own forward, however it is turned.
+			GameObject bullet = ObjectPool.instance.GetObjectForType("Bullet", false);
+			bullet.transform.position = mp.transform.position;
+			bullet.transform.rotation = Quaternion.Euler(0, 90, 0);
+			r.Run("wait 0.1");
+			Assert.InRange(bullet.transform.position.x - mp.transform.position.x, 3f, 5f);
 		}
 	}
 
@@ -259,6 +265,14 @@ public class RunJobsTests {
 	public void J21_TunnelGroundObstacleLaserAndToroidLooksFollowTheDifficulty() {
 		AssertLooks("easy", "(0,1,0.5,1)", "gradient_normal laser_a laser_a");
 		AssertLooks("extreme", "(1,0,0.3,1)", "gradient_extreme laser_c laser_a");
+		// A toroid fades in as the ship closes from 20 rows to 10.
+		using (var r = new HostRun("electronic_endless", o => { o.difficulty = "easy"; o.steam = false; })) {
+			MovePlayer.TheInstance.noObstaclesMode = true;
+			r.Run("wait 1", "key Return", "wait 3");
+			Object[] near = System.Array.FindAll(Object.FindObjectsOfType(typeof(FadeInToroide)),
+				t => Mathf.Abs(((FadeInToroide)t).transform.position.z - MovePlayer.TheInstance.transform.position.z - 15) < 5);
+			Assert.InRange(((FadeInToroide)Assert.Single(near)).renderer.material.GetFloat("_Alpha"), 0.1f, 0.9f);
+		}
 	}
 
 	static void AssertLooks(string difficulty, string toroidColor, string gradientAndLasers) {
