@@ -113,7 +113,7 @@ public class DisintegrateMaterial : MonoBehaviour {
             _disMaterial.SetFloat(disintegrateProperty2, currValue2);
             yield return new WaitForSeconds(rate);
             //change layer once the textures have started fading so it doesn't pop out right away
-            if (!_layerSet && myObject.layer == 8) {
+            if (!_layerSet && myObject.layer == (int)Layers.Obstacle) {
                 myObject.layer = 10;
                 _layerSet = true;
             }

@@ -24,7 +24,7 @@ public class EndLevelTrigger : MonoBehaviour {
         if (!_used && !MovePlayer.TheInstance.isDead) {
             int layer = other.gameObject.layer;
             // Only an object on layer 9 ends the level.
-            if (layer == 9) {
+            if (layer == (int)Layers.Player) {
                 if (fadeScript) {
                     fadeScript.dissolve();
                 }

@@ -161,7 +161,7 @@ public class EnemySentinelBall : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other) {
 		int otherLayer = other.gameObject.layer;
-		if (otherLayer == 8) {	// obstacle
+		if (otherLayer == (int)Layers.Obstacle) {
 			ObstacleBase[] otherObstacles = other.GetComponentsInChildren<ObstacleBase>();
 			foreach (ObstacleBase otherObstacle in otherObstacles) {
 				// Skips the vehicle that fired the ball, whose obstacle is its parentObject.
@@ -171,12 +171,12 @@ public class EnemySentinelBall : MonoBehaviour
 				}
 			}
 		}
-		else if (otherLayer == 9) {	// powerup_player
+		else if (otherLayer == (int)Layers.Player) {
 			if (MovePlayer.TheInstance.shouldDestroyObstacle()) {
 				disintegrate(true);
 			}
 		}
-		else if (otherLayer == 18) {	// shield_collider
+		else if (otherLayer == (int)Layers.Shield) {
 			disintegrate(true);
 		}
 	}

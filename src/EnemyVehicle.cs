@@ -249,18 +249,18 @@ public class EnemyVehicle : ObstacleBase
 
 	void OnTriggerEnter(Collider other) {
 		int otherLayer = other.gameObject.layer;
-		if (otherLayer == 8 || otherLayer == 12) {		// obstacle, obstacle_wall
+		if (otherLayer == (int)Layers.Obstacle || otherLayer == (int)Layers.Wall) {
 			// Hitting its own projectile does not destroy the vehicle.
 			if (projectile == null || other.gameObject != projectile.gameObject) {
 				selfDestroy(true, false);
 			}
 		}
-		else if (otherLayer == 9) {		// powerup player
+		else if (otherLayer == (int)Layers.Player) {
 			if (MovePlayer.TheInstance.shouldDestroyObstacle()) {
 				selfDestroy(true, false);
 			}
 		}
-		else if (otherLayer == 18) {	// shield
+		else if (otherLayer == (int)Layers.Shield) {
 			dissolve(false, true);
 		}
 	}
@@ -283,7 +283,7 @@ public class EnemyVehicle : ObstacleBase
 		_finished = true;
 		// Only a vehicle still on the obstacle layer runs the disintegrate effect; otherwise just
 		// the state flags change.
-		if (gameObject.layer == 8) {
+		if (gameObject.layer == (int)Layers.Obstacle) {
 			disMat.disintegrate(playSound, setLayerImmediately);
 		}
 		if (projectile != null) {

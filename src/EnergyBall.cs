@@ -86,7 +86,7 @@ public class EnergyBall : ObstacleBase
     {
         int layer = other.gameObject.layer;
 
-        if (layer == (int)Layers.Explosion)
+        if (layer == (int)Layers.Obstacle)
         {
             // An explosion dissolves whatever obstacles hang under that collider, with sound and
             // an immediate layer change; the sphere itself keeps going.
@@ -102,7 +102,7 @@ public class EnergyBall : ObstacleBase
                 this.selfDestroy(true, false);
             }
         }
-        else if (layer == (int)Layers.Self)
+        else if (layer == (int)Layers.Shield)
         {
             this.dissolve(false,true);
         }
@@ -119,9 +119,9 @@ public class EnergyBall : ObstacleBase
         this._active = false;
         this._finished = true;
 
-        // Only an Explosion-layer sphere shows the disintegrate effect; otherwise it just stops
+        // Only an obstacle-layer sphere shows the disintegrate effect; otherwise it just stops
         // where it is.
-        if (this.gameObject.layer == (int)Layers.Explosion)
+        if (this.gameObject.layer == (int)Layers.Obstacle)
         {
             this.disMat.disintegrate(playSound, setLayerImmediately);
         }

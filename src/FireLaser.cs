@@ -32,7 +32,7 @@ public class FireLaser : MonoBehaviour
 		foreach (ObstacleBase obstacle in GenerateCubes.TheInstance.groundParent.GetComponentsInChildren<ObstacleBase>())
 		{
 			Vector3 p = obstacle.transform.position;
-			if (Mathf.Abs(p.x - from.x) < 0.5f && p.z > from.z && p.z - from.z < range && obstacle.gameObject.layer == (int)Layers.Explosion)
+			if (Mathf.Abs(p.x - from.x) < 0.5f && p.z > from.z && p.z - from.z < range && obstacle.gameObject.layer == (int)Layers.Obstacle)
 			{
 				obstacle.dissolve(true, true);
 			}

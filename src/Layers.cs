@@ -1,12 +1,12 @@
 /// <summary>
-/// Layer numbers the run's scripts compare against (the same numbers the sibling scripts write as
-/// literals: 8 obstacle, 9 player, 12 hole wall, 18 shield collider).
+/// Layer numbers the run's scripts compare against: the obstacle, the player, the hole wall, the
+/// ghost block and the shield collider.
 /// </summary>
 public enum Layers
 {
-	Explosion = 8,
+	Obstacle = 8,
 	Player = 9,
 	Wall = 12,
 	GhostBlock = 13,
-	Self = 18,
+	Shield = 18,
 }

@@ -32,15 +32,14 @@ public class LowerObstacles : MonoBehaviour
     }
 
     /// <summary>
-    /// Blocks any later lowering, and pushes a lowered obstacle further down with a different third
-    /// argument.
+    /// Blocks any later lowering, and puts a lowered obstacle on the wall layer.
     /// </summary>
     public void makeEmptyIfActivated()
     {
         this._alreadyDone = true;
         if (this._activated)
         {
-            this.positionScript.raiseTo(-1.0f, this.cube, 12);
+            this.positionScript.raiseTo(-1.0f, this.cube, (int)Layers.Wall);
         }
     }
 

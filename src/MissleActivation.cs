@@ -102,9 +102,9 @@ public class MissleActivation : ObstacleBase
     {
         int layer = other.gameObject.layer;
 
-		if (layer == (int)Layers.Explosion)
+		if (layer == (int)Layers.Obstacle)
 		{
-			// Explosion contact destroys this missile and also dissolves any obstacles under the
+			// Obstacle contact destroys this missile and also dissolves any obstacles under the
 			// other collider.
 			this.selfDestroy(true,false);
 			foreach (ObstacleBase o in other.GetComponentsInChildren<ObstacleBase>())
@@ -119,7 +119,7 @@ public class MissleActivation : ObstacleBase
                 this.selfDestroy(true, false);
             }
 		}
-		else if (layer == (int)Layers.Self)
+		else if (layer == (int)Layers.Shield)
 		{
 			this.dissolve(false, true);
 		}
@@ -137,9 +137,9 @@ public class MissleActivation : ObstacleBase
         this._finished = true;
         this.spin(0);
 			
-        // Disintegrates only while on the Explosion layer; otherwise it just stops, with no visual
+        // Disintegrates only while on the obstacle layer; otherwise it just stops, with no visual
         // effect.
-        if (this.gameObject.layer == (int)Layers.Explosion)
+        if (this.gameObject.layer == (int)Layers.Obstacle)
         {
             this.disMat.disintegrate(playSound,setLayerImmediately);
         }

@@ -593,7 +593,7 @@ public class MovePlayer : MonoBehaviour
     }
 
     public void handleCollision(GameObject otherObject) {
-        if (!_died && !_levelEnded && otherObject.layer == 8
+        if (!_died && !_levelEnded && otherObject.layer == (int)Layers.Obstacle
                 && !powerUpGhostShip.isActiveOrDissolving && !powerUpInvulnerability.isActiveOrDissolving) {
             if (shield.isEnabled) {
                 breakShield(otherObject);
@@ -764,17 +764,17 @@ public class MovePlayer : MonoBehaviour
             fall(MovePlayer.fallDirection.left);
         } else if (_fallCenter0.x > 4.5f) {
             fall(MovePlayer.fallDirection.right);
-        } else if (Physics.Raycast(_fallCenter0, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == 12) {
+        } else if (Physics.Raycast(_fallCenter0, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == (int)Layers.Wall) {
             _fallCenter1 = myTransform.localPosition - Vector3.forward * 0.1f + Vector3.right * 0.05f;
-            if (Physics.Raycast(_fallCenter1, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == 12) {
+            if (Physics.Raycast(_fallCenter1, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == (int)Layers.Wall) {
                 _fallCenter2 = myTransform.localPosition - Vector3.forward * 0.1f + Vector3.left * 0.05f;
-                if (Physics.Raycast(_fallCenter2, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == 12) {
+                if (Physics.Raycast(_fallCenter2, Vector3.down, out _hit, 3, fallLayerMask) && _hit.transform.gameObject.layer == (int)Layers.Wall) {
                     _fallRight0 = myTransform.localPosition + Vector3.right * 0.2f;
                     _fallLeft0 = myTransform.localPosition + Vector3.left * 0.2f;
                     _isFallingRight = Physics.Raycast(_fallRight0, Vector3.down, out _hit, 3, fallLayerMask);
-                    _isFallingRight = _isFallingRight && _hit.transform.gameObject.layer == 12;
+                    _isFallingRight = _isFallingRight && _hit.transform.gameObject.layer == (int)Layers.Wall;
                     _isFallingLeft = Physics.Raycast(_fallLeft0, Vector3.down, out _hit, 3, fallLayerMask);
-                    _isFallingLeft = _isFallingLeft && _hit.transform.gameObject.layer == 12;
+                    _isFallingLeft = _isFallingLeft && _hit.transform.gameObject.layer == (int)Layers.Wall;
 
                     if (_isFallingLeft && !_isFallingRight) {
                         fall(MovePlayer.fallDirection.left);

@@ -92,19 +92,19 @@ public class RollingBall : RollingObstacleBase
         {
             this.invertDirection();
         }
-        else if (layer == (int)Layers.Explosion)
+        else if (layer == (int)Layers.Obstacle)
         {
             this.invertDirection();
         }
         else if (layer == (int)Layers.Player)
         {
-            // The Player branch dissolves the ball only while it is on the Explosion layer.
-            if (MovePlayer.TheInstance.shouldDestroyObstacle() && this.gameObject.layer == (int)Layers.Explosion)
+            // The Player branch dissolves the ball only while it is on the obstacle layer.
+            if (MovePlayer.TheInstance.shouldDestroyObstacle() && this.gameObject.layer == (int)Layers.Obstacle)
             {
                 this.dissolve(true);
             }
         }
-        else if (layer == (int)Layers.Self)
+        else if (layer == (int)Layers.Shield)
         {
             this.dissolve(false,true);
         }

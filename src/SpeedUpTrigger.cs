@@ -19,7 +19,7 @@ public class SpeedUpTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if(!_used){
 			int otherLayer = other.gameObject.layer;
-			if(otherLayer == 9){
+			if(otherLayer == (int)Layers.Player){
 				MovePlayer.TheInstance.increaseSpeed();
 				if(boostSoundClip){
 					SoundMixer.TheInstance.playClip(boostSoundClip);

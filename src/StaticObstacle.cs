@@ -15,13 +15,13 @@ public class StaticObstacle : ObstacleBase {
 
 	void OnTriggerEnter(Collider other) {
 		int otherLayer = other.gameObject.layer;
-		if(otherLayer == 9){
+		if(otherLayer == (int)Layers.Player){
 			// Only layer-8 obstacles dissolve; once disintegration changes the layer, later hits
 			// are ignored.
-			if(MovePlayer.TheInstance.shouldDestroyObstacle () && gameObject.layer==8){
+			if(MovePlayer.TheInstance.shouldDestroyObstacle () && gameObject.layer==(int)Layers.Obstacle){
 				dissolve(true);
 			}
-		}else if(otherLayer == 18){
+		}else if(otherLayer == (int)Layers.Shield){
 			// This path is silent and sets the layer at once.
 			dissolve (false, true);
 		}

@@ -24,13 +24,13 @@ public class StaticRotableObstacle : RollingObstacleBase {
 	
 	void OnTriggerEnter(Collider other) {
 		int otherLayer = other.gameObject.layer;
-		if(otherLayer == 9){
+		if(otherLayer == (int)Layers.Player){
 			// Dissolves only while the ship can destroy obstacles and this object is still on
 			// layer 8.
-			if(MovePlayer.TheInstance.shouldDestroyObstacle() && gameObject.layer==8){
+			if(MovePlayer.TheInstance.shouldDestroyObstacle() && gameObject.layer==(int)Layers.Obstacle){
 				dissolve(true);
 			}
-		}else if(otherLayer == 18){
+		}else if(otherLayer == (int)Layers.Shield){
 			dissolve (false, true);
 		}
 	}

@@ -6,7 +6,7 @@ public class playVoice : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 
 		int otherLayer = other.gameObject.layer;
-		if (otherLayer == 9) {
+		if (otherLayer == (int)Layers.Player) {
 			SoundMixer.TheInstance.playClip(voice);
 			
 		} 

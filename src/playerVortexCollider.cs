@@ -27,7 +27,7 @@ public class playerVortexCollider : MonoBehaviour
 	void OnTriggerEnter(Collider other) {
 		// The same collider is ignored until another obstacle is hit or clearLastCollided is
 		// called.
-		if (other != _lastCollided && other.gameObject.layer == 8) {		// obstacle
+		if (other != _lastCollided && other.gameObject.layer == (int)Layers.Obstacle) {
 			_lastCollided = other;
 			if (soundFX != null) {
 				SoundMixer.TheInstance.playClip(soundFX);
