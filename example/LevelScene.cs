@@ -52,7 +52,7 @@ public static class LevelScene {
 		Camera camera = Add<Camera>(cam);
 		camera.fieldOfView = 60;
 
-		// Tunnel looks from the difficulty (J21).
+		// Tunnel looks from the difficulty.
 		GameObject looks = Obj("Looks");
 		Add<SetCylinderColorFromDifficulty>(looks).toroideMaterial = mats.toroide;
 		Add<SetTunnelTextureFromDifficulty>(looks).toroideMaterial = mats.toroide;

@@ -50,13 +50,13 @@ public class TabManager : MonoBehaviour {
   }
 
   void Start () {
-    foreach (TabData a in menuTabs) {
-      a.reset();
+    foreach (TabData tab in menuTabs) {
+      tab.reset();
     }
     SwitchTab(startingTab);
     // Resetting to main means a later load of the menu opens on main unless the entry page is set
     // again.
-    startingTab = 0;
+    startingTab = (int)menuPages.main;
   }
 
 	/// <summary>
@@ -69,9 +69,8 @@ public class TabManager : MonoBehaviour {
       if (currentTab >= 0) {
         menuTabs[currentTab].toggle();
         backgroundCamera.move(menuTabs[nextTab].cameraPosition, menuTabs[nextTab].cameraRotation);
-        // Index 4 is options in menuPages, so settings are written to disk when the options tab is
-        // left.
-        if (currentTab == 4) {
+        // Settings are written to disk when the options tab is left.
+        if (currentTab == (int)menuPages.options) {
           PlayerPrefs.Save();
         }
         StartCoroutine(waitAndToggle(nextTab));
