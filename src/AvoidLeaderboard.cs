@@ -81,7 +81,7 @@ public class AvoidLeaderboard : MonoBehaviour
 		for(int i = 0; i < rows; ++ i)
 		{
 			// All rows share id 0, so updateName cannot target them individually.
-			showRow(i, names[i], 0, scores[i], i + 1, highlightedRow == i ? true : false);
+			showRow(i, names[i], 0, scores[i], i + 1, highlightedRow == i);
 		}
 	}
 	

@@ -43,7 +43,7 @@ public class FillHoles : MonoBehaviour
         this._activated = filled;
         this.fillRenderer.enabled = filled;
 		foreach(Collider c in emptyColliders)
-			c.enabled = filled ? false : true;		
+			c.enabled = !filled;		
     }
  
 }

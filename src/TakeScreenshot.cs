@@ -50,8 +50,7 @@ public class TakeScreenshot : MonoBehaviour
 					RenderTexture.active = null;
 					Destroy(rt);
 					byte[] bytes = screenShot.EncodeToPNG();
-					string filename = path;
-					System.IO.File.WriteAllBytes(filename, bytes);
+					System.IO.File.WriteAllBytes(path, bytes);
 					Destroy(screenShot);
 				}
 			}

@@ -155,21 +155,21 @@ public class Voices : MonoBehaviour
         this.PU_laser = loadAudioClip(this.laserResource);
 
         this.PU_shield = loadAudioClip(this.shieldResource);
-        this.PU_slowMotion = loadAudioClip(this.slowMotionResource); ;
+        this.PU_slowMotion = loadAudioClip(this.slowMotionResource);
 
-        this.PU_lowerObstacles = loadAudioClip(this.lowerObstaclesResource); ;
+        this.PU_lowerObstacles = loadAudioClip(this.lowerObstaclesResource);
 
-        this.PU_fillHoles = loadAudioClip(this.fillHolesResource); ;
+        this.PU_fillHoles = loadAudioClip(this.fillHolesResource);
 
-        this.PU_machineGun = loadAudioClip(this.machineGunResource); ;
+        this.PU_machineGun = loadAudioClip(this.machineGunResource);
 
-        this.PU_shrink = loadAudioClip(this.shrinkResource); ;
+        this.PU_shrink = loadAudioClip(this.shrinkResource);
 
-        this.PU_energySphere = loadAudioClip(this.energySphereResource); ;
+        this.PU_energySphere = loadAudioClip(this.energySphereResource);
 
-        this.PU_vortex = loadAudioClip(this.vortexResource); ;
+        this.PU_vortex = loadAudioClip(this.vortexResource);
 
-        this.PU_freeze = loadAudioClip(this.freezeResource); ;
+        this.PU_freeze = loadAudioClip(this.freezeResource);
 	}
 
     AudioClip loadAudioClip(string res)
@@ -224,21 +224,21 @@ public class Voices : MonoBehaviour
         unloadAudioClip(this.PU_laser);
 
         unloadAudioClip(this.PU_shield);
-        unloadAudioClip(this.PU_slowMotion); ;
+        unloadAudioClip(this.PU_slowMotion);
 
-        unloadAudioClip(this.PU_lowerObstacles); ;
+        unloadAudioClip(this.PU_lowerObstacles);
 
-        unloadAudioClip(this.PU_fillHoles); ;
+        unloadAudioClip(this.PU_fillHoles);
 
-        unloadAudioClip(this.PU_machineGun); ;
+        unloadAudioClip(this.PU_machineGun);
 
-        unloadAudioClip(this.PU_shrink); ;
+        unloadAudioClip(this.PU_shrink);
 
-        unloadAudioClip(this.PU_energySphere); ;
+        unloadAudioClip(this.PU_energySphere);
 
-        unloadAudioClip(this.PU_vortex); ;
+        unloadAudioClip(this.PU_vortex);
 
-        unloadAudioClip(this.PU_freeze); ;
+        unloadAudioClip(this.PU_freeze);
 	}
 	
 	void Update()
