@@ -5,7 +5,7 @@ public class ButtonOptionCategory : MonoBehaviour {
 	public int optionID;
 	public bool startSelected;
 	public Transform arrow;
-	private Vector3 vect3;
+	private Vector3 arrowPosition;
 	public GameObject selectOnEnter;
 	public float arrowOffset;
 	
@@ -25,11 +25,11 @@ public class ButtonOptionCategory : MonoBehaviour {
 	
 	void positionArrow() {
 		arrow.gameObject.SetActive(true);
-		vect3 = arrow.localPosition;
+		arrowPosition = arrow.localPosition;
 		// Only y changes, so the arrow keeps its column and lines up with this entry plus
 		// arrowOffset.
-		vect3.y = transform.localPosition.y + arrowOffset;
-		arrow.localPosition = vect3;
+		arrowPosition.y = transform.localPosition.y + arrowOffset;
+		arrow.localPosition = arrowPosition;
 	}
 	
 	public void OnKeyboardSelect() {

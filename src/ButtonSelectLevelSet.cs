@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ButtonSelectLevelSet : MonoBehaviour {
 	public Transform arrow;
-	private Vector3 vect3;
+	private Vector3 arrowPosition;
 	public GameObject selectOnEnter;
 	public float arrowOffset;
 	public GameObject levels;
@@ -39,9 +39,9 @@ public class ButtonSelectLevelSet : MonoBehaviour {
 	
 	void positionArrow() {
 		arrow.gameObject.SetActive(true);
-		vect3 = arrow.localPosition;
-		vect3.y = transform.localPosition.y + arrowOffset;
-		arrow.localPosition = vect3;
+		arrowPosition = arrow.localPosition;
+		arrowPosition.y = transform.localPosition.y + arrowOffset;
+		arrow.localPosition = arrowPosition;
 	}
 	
 	public void OnKeyboardSelect() {

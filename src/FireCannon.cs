@@ -10,7 +10,7 @@ public class FireCannon : MonoBehaviour {
 
 	private Transform myTransform;
 
-    private GameObject obj;
+    private GameObject bullet;
 	
 	void Awake()
 	{
@@ -34,8 +34,8 @@ public class FireCannon : MonoBehaviour {
 		{
 			// Bullets come from the pool under the prefab's name, so the pool key depends on the
 			// prefab name.
-			obj = ObjectPool.instance.GetObjectForType(this.bulletPrefab.name,false);
-            obj.transform.position = this.myTransform.position;
+			bullet = ObjectPool.instance.GetObjectForType(this.bulletPrefab.name,false);
+            bullet.transform.position = this.myTransform.position;
 
             if (this.fireSFX != null)
             {

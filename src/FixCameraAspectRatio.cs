@@ -79,7 +79,7 @@ public class FixCameraAspectRatio : MonoBehaviour {
         float newHeight = width * targetAspectHeight / targetAspectWidth;
         float newWidth = 1f;
         float heightTarget = 1f;
-        float widthTarget = 0f;
+        float rectX = 0f;
         float offsetX = 0f;
         float offsetY = 0f;
 
@@ -91,14 +91,14 @@ public class FixCameraAspectRatio : MonoBehaviour {
             float widthTemp = height * (targetAspectWidth / targetAspectHeight);
             newWidth = widthTemp / width;
             offsetX = (1.0f - newWidth) / 2.0f;
-            widthTarget = offsetX;
+            rectX = offsetX;
         } else {
             // Otherwise bars go at top and bottom, for example 2.0 against 1.85 gives a height of
             // about 0.925 and an offset of about 0.0375.
             offsetY = (1.0f - heightTarget) / 2.0f;
         }
 
-        Rect r = new Rect(widthTarget, offsetY, newWidth, heightTarget);
+        Rect r = new Rect(rectX, offsetY, newWidth, heightTarget);
         foreach (Camera cam in camerasToAdjust) {
             if (cam != null) {
                 cam.rect = r;

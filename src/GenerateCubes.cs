@@ -109,7 +109,7 @@ public class GenerateCubes : MonoBehaviour
 	private void Awake()
 	{
 		TheInstance = this;
-		_fillHolesScript = gameObject.GetComponent<AnimateFillHoles>() as AnimateFillHoles;
+		_fillHolesScript = gameObject.GetComponent<AnimateFillHoles>();
 		_startPosition = gameObject.transform.localPosition;
 	}
 	
@@ -296,9 +296,7 @@ public class GenerateCubes : MonoBehaviour
 	
 	private void addPatternInfos(int rowToGenerate)
 	{
-		PatternInfos tmp = new PatternInfos(_currentPatternName, _patternReversed, rowToGenerate, _pattern.Length);
-		
-		_generatedPatterns.Add(tmp);
+		_generatedPatterns.Add(new PatternInfos(_currentPatternName, _patternReversed, rowToGenerate, _pattern.Length));
 	}
 	
 	public PatternInfos getPatterInfosAtRow(int row)
@@ -330,7 +328,7 @@ public class GenerateCubes : MonoBehaviour
 		for(int i = 0; i < RowWidth; ++ i)
 		{
 			// Centres columns on x = 0: width 9 gives x from -4 to 4.
-			int tmpX = i - (int)(RowWidth / 2);
+			int tmpX = i - RowWidth / 2;
 			
 			// Reversed patterns read the row right to left so the pattern is mirrored.
 			char currChar = obRow[_patternReversed ? (RowWidth-i-1) : i];
@@ -436,9 +434,9 @@ public class GenerateCubes : MonoBehaviour
 		// generating checkpoints?
 		if(generateCheckpoints && row > 0 && row % GenerateCylinders.TheInstance.cylinderLen == 0)
 		{
-			int tmpPos = row / GenerateCylinders.TheInstance.cylinderLen;
+			int segment = row / GenerateCylinders.TheInstance.cylinderLen;
 			
-			if(!_endReached && MovePlayer.TheInstance.isSpeedIncrement(tmpPos))
+			if(!_endReached && MovePlayer.TheInstance.isSpeedIncrement(segment))
 			{
 				GenerateCheckpoint(row, smallCheckpointPrefab);
 			}
@@ -585,8 +583,8 @@ public class GenerateCubes : MonoBehaviour
 				}
 			}
 			
-			lbound -= (int)(RowWidth / 2);
-			rbound -= (int)(RowWidth / 2);
+			lbound -= RowWidth / 2;
+			rbound -= RowWidth / 2;
 			
 			if(reversed)
 			{
@@ -631,9 +629,9 @@ public class GenerateCubes : MonoBehaviour
 			obj.removeIfBeforeRow(row);
 		}
 		
-		DisappearWhenFar[] objs2 = groundParent.GetComponentsInChildren<DisappearWhenFar>();
+		DisappearWhenFar[] disappearingObjs = groundParent.GetComponentsInChildren<DisappearWhenFar>();
 		
-		foreach (DisappearWhenFar obj in objs2)
+		foreach (DisappearWhenFar obj in disappearingObjs)
 		{
 			obj.removeIfBeforeRow(row);
 		}
@@ -756,7 +754,7 @@ public class GenerateCubes : MonoBehaviour
 			
 			if(deathRayNotifications.Length > i
 				&& deathRayNotifications[i] != null
-				&& deathRayNotifications[i].gameObject.activeSelf == true)
+				&& deathRayNotifications[i].gameObject.activeSelf)
 			{
 				deathRayNotifications[i].gameObject.SetActive(false);
 			}
@@ -775,8 +773,8 @@ public class GenerateCubes : MonoBehaviour
 			cube.remove();
 		}
 		
-		DisappearWhenFar[] existingcozme = groundParent.GetComponentsInChildren<DisappearWhenFar>();
-		foreach (DisappearWhenFar cube in existingcozme)
+		DisappearWhenFar[] existingDisappearing = groundParent.GetComponentsInChildren<DisappearWhenFar>();
+		foreach (DisappearWhenFar cube in existingDisappearing)
 		{
 			cube.remove();
 		}

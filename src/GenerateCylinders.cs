@@ -75,22 +75,22 @@ public class GenerateCylinders : MonoBehaviour
 			return null;
 		}
 		
-		GameObject obj;
+		GameObject cylinder;
 		
 		if(CrossLevelVariables.instance.additionalEffectsEnabled || cylinderPrefabSimple == null)
 		{
-			obj = ObjectPool.instance.GetObjectForType(cylinderPrefab.name, false); 
+			cylinder = ObjectPool.instance.GetObjectForType(cylinderPrefab.name, false); 
 		}
 		else
 		{
-			obj = ObjectPool.instance.GetObjectForType(cylinderPrefabSimple.name, false);
+			cylinder = ObjectPool.instance.GetObjectForType(cylinderPrefabSimple.name, false);
 		}
 		
-		Transform objTransform = obj.transform;
-		objTransform.localPosition = new Vector3(0, 2, (float)(pos * cylinderLen));
-		objTransform.parent = tunnelParentTransform;	
+		Transform cylinderTransform = cylinder.transform;
+		cylinderTransform.localPosition = new Vector3(0, 2, (float)(pos * cylinderLen));
+		cylinderTransform.parent = tunnelParentTransform;	
 		
-		return obj;
+		return cylinder;
 	}
 	
 	public void quickRestart()

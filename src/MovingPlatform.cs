@@ -20,8 +20,8 @@ public class MovingPlatform : RollingObstacleBase
 
     public GameObject[] extensions;
 	public GameObject[] extensionFallColliders;
-    private GameObject otherParent;
-    private bool _iea;
+    private GameObject otherObject;
+    private bool _extensionActive;
 
     void Awake()
     {
@@ -79,13 +79,13 @@ public class MovingPlatform : RollingObstacleBase
 
     public void OnTriggerEnter(Collider other)
     {
-        this.otherParent = other.gameObject;
+        this.otherObject = other.gameObject;
 
         // Ignores its own child blocks and reverses only for a block at exactly the same world z,
         // which is a float equality check.
-        if (this.otherParent.layer == (int)Layers.GhostBlock && this.otherParent.transform.parent != this.myTransform)
+        if (this.otherObject.layer == (int)Layers.GhostBlock && this.otherObject.transform.parent != this.myTransform)
         {
-            if (this.otherParent.transform.position.z == this.myTransform.position.z)
+            if (this.otherObject.transform.position.z == this.myTransform.position.z)
             {
                 this.invertDirection();
             }
@@ -113,10 +113,10 @@ public class MovingPlatform : RollingObstacleBase
 
         for (int i = 0; i < this.extensions.Length; i++)
         {
-            this._iea = i < width - 1;
+            this._extensionActive = i < width - 1;
 
-            this.extensions[i].SetActive(this._iea);
-            this.extensionFallColliders[i].SetActive(this._iea);
+            this.extensions[i].SetActive(this._extensionActive);
+            this.extensionFallColliders[i].SetActive(this._extensionActive);
         }
     }
 }

@@ -11,7 +11,7 @@ public class RepositionX : MonoBehaviour {
   public GameObject right;
   public float offset;
 
-  Vector3 vect3;
+  Vector3 newPosition;
 
   IEnumerator doReposition () {
     while (true) {
@@ -29,18 +29,18 @@ public class RepositionX : MonoBehaviour {
 
   void reposition () {
     if (left != null && right == null) {
-      vect3 = transform.localPosition;
-      vect3.x = left.transform.localPosition.x + offset;
-      transform.localPosition = vect3;
+      newPosition = transform.localPosition;
+      newPosition.x = left.transform.localPosition.x + offset;
+      transform.localPosition = newPosition;
     } else if (left == null && right != null) {
-      vect3 = transform.localPosition;
-      vect3.x = right.transform.localPosition.x - offset;
-      transform.localPosition = vect3;
+      newPosition = transform.localPosition;
+      newPosition.x = right.transform.localPosition.x - offset;
+      transform.localPosition = newPosition;
     } else if (left != null && right != null) {
-      vect3 = transform.localPosition;
+      newPosition = transform.localPosition;
       // Example: left at -100, right at 300, offset 10 gives x = 110.
-      vect3.x = (right.transform.localPosition.x + left.transform.localPosition.x)/2.0f + offset;
-      transform.localPosition = vect3;
+      newPosition.x = (right.transform.localPosition.x + left.transform.localPosition.x)/2.0f + offset;
+      transform.localPosition = newPosition;
     }
   }
 }

@@ -10,11 +10,11 @@ public class ShipChanger : MonoBehaviour {
 	}
 
 	public void Awake () {
-		string d = PlayerPrefs.GetString("lastShip");
+		string savedShipName = PlayerPrefs.GetString("lastShip");
 		// The first run, or a cleared preference, falls back to the inspector default.
-		if (string.IsNullOrEmpty(d)){
-			d = defaultShipName;
+		if (string.IsNullOrEmpty(savedShipName)){
+			savedShipName = defaultShipName;
 		}
-		CrossLevelVariables.instance.shipName = d;
+		CrossLevelVariables.instance.shipName = savedShipName;
 	}
 }

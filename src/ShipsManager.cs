@@ -20,7 +20,7 @@ public class ShipsManager : MonoBehaviour {
   Color tempCol;
 
   int i;
-  string app;
+  string savedShipName;
 
   bool started = false;
 
@@ -35,9 +35,9 @@ public class ShipsManager : MonoBehaviour {
     // A saved name that matches no ship leaves ship 0 selected; if names repeat, the last match
     // wins.
     if (PlayerPrefs.HasKey("lastShip")) {
-      app = PlayerPrefs.GetString("lastShip");
+      savedShipName = PlayerPrefs.GetString("lastShip");
       for (i=0; i<ships.Length; i++) {
-        if (ships[i].shipName == app) {
+        if (ships[i].shipName == savedShipName) {
           currentShip = i;
         }
       }

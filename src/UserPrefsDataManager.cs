@@ -47,8 +47,8 @@ public class UserPrefsDataManager : MonoBehaviour {
 			} catch (XmlException) {
 				return false;
 			}
-			foreach(XmlNode n2 in xOuter.GetElementsByTagName("Preferences")) {
-				foreach(XmlNode n in n2.ChildNodes) {
+			foreach(XmlNode prefsNode in xOuter.GetElementsByTagName("Preferences")) {
+				foreach(XmlNode n in prefsNode.ChildNodes) {
 					switch (n.Name){
 						case "music":
 							// Only "1" means enabled; any other text reads as disabled.

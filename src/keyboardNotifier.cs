@@ -10,7 +10,7 @@ public class keyboardNotifier : MonoBehaviour {
   public float deadzone = 0.4f;
   int verticalState;
   int horizontalState;
-  float temp;
+  float axisValue;
 
   void Update () {
     checkAxis("Vertical",ref verticalState,KeyCode.DownArrow,KeyCode.UpArrow);
@@ -27,16 +27,16 @@ public class keyboardNotifier : MonoBehaviour {
   }
 
   void checkAxis (string axisName, ref int state, KeyCode negativeButton, KeyCode positiveButton) {
-    temp = Input.GetAxisRaw(axisName);
+    axisValue = Input.GetAxisRaw(axisName);
     // State blocks repeats: the event fires once and the axis must come back inside the deadzone
     // before it fires again.
-    if (temp < -deadzone && state!= -1) {
+    if (axisValue < -deadzone && state!= -1) {
       state = -1;
       notify(negativeButton);
-    } else if (temp > deadzone && state != 1) {
+    } else if (axisValue > deadzone && state != 1) {
       state = 1;
       notify(positiveButton);
-    } else if (temp >= -deadzone && temp <= deadzone) {
+    } else if (axisValue >= -deadzone && axisValue <= deadzone) {
       state = 0;
     }
   }

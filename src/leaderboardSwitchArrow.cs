@@ -12,13 +12,13 @@ public class leaderboardSwitchArrow : MonoBehaviour {
 	/// </summary>
 	public void switchLeaderboard () {
     if (LeaderboardsManager.instance != null) {
-      int nextIndex = (int)LeaderboardsManager.instance.typeOfLeaderboard;
+      int currentIndex = (int)LeaderboardsManager.instance.typeOfLeaderboard;
       // Adding dir works because left is -1 and right is 1.
-      LeaderboardsManager.instance.typeOfLeaderboard = (LeaderboardsManager.leaderboardType)(nextIndex+(int)dir);
+      LeaderboardsManager.instance.typeOfLeaderboard = (LeaderboardsManager.leaderboardType)(currentIndex+(int)dir);
     }
     if (NetworkScores.TheInstance != null) {
-      int nextIndex = (int)NetworkScores.TheInstance.typeOfLeaderboard;
-      NetworkScores.TheInstance.typeOfLeaderboard = (NetworkScores.leaderboardType)(nextIndex+(int)dir);
+      int currentIndex = (int)NetworkScores.TheInstance.typeOfLeaderboard;
+      NetworkScores.TheInstance.typeOfLeaderboard = (NetworkScores.leaderboardType)(currentIndex+(int)dir);
     }
   }
 }

@@ -50,13 +50,14 @@ public class levelSelectButton : MonoBehaviour {
       
   }
 
-  void setStars (int num) {
+  void setStars (int earnedStars) {
     for (i=0; i<stars.Length; i++) {
-      // Stars beyond num are empty; if num is more than the star count, all stars become platinum.
-      if (i >= num) {
+      // Stars beyond earnedStars are empty; if earnedStars is more than the star count, all stars
+      // become platinum.
+      if (i >= earnedStars) {
         stars[i].spriteName = normalSprite;
         stars[i].color = emptyStarColor;
-      } else if (num > stars.Length) {
+      } else if (earnedStars > stars.Length) {
         stars[i].spriteName = platinumSprite;
         stars[i].color = platinumStarColor;
       }else {

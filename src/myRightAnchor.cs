@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class myRightAnchor : MonoBehaviour {
   Transform myTransform;
-  Vector3 temp;
+  Vector3 newPosition;
   float ratio;
   float manualHeight;
   Transform root;
   Camera NGUICamera;
   float parentOffset;
-  float currPOff;
+  float currentParentOffset;
 
   void Start () {
     myTransform = transform;
@@ -30,12 +30,12 @@ public class myRightAnchor : MonoBehaviour {
   void Reposition () {
     // Aspect ratio of the camera viewport, for example 1920x1080 full screen gives 1.78.
     ratio = Screen.width * NGUICamera.rect.width / (Screen.height * NGUICamera.rect.height);
-    temp = myTransform.position;
-    temp.x = manualHeight*ratio/2 * root.localScale.x * (1.0f/NGUICamera.rect.width);
-    currPOff = myTransform.parent.transform.localPosition.x;
+    newPosition = myTransform.position;
+    newPosition.x = manualHeight*ratio/2 * root.localScale.x * (1.0f/NGUICamera.rect.width);
+    currentParentOffset = myTransform.parent.transform.localPosition.x;
     // The parent's movement since Start is added, so slide tweens still move this object.
-    temp.x += (currPOff-parentOffset) * root.localScale.x;
-    myTransform.position = temp;
+    newPosition.x += (currentParentOffset-parentOffset) * root.localScale.x;
+    myTransform.position = newPosition;
   }
 
   void resolutionChanged () {
