@@ -16,7 +16,7 @@ public class FixCameraAspectRatio : MonoBehaviour {
     public MonoBehaviour[] scriptsToNotify;
 
     private float _screenAspectRatio;
-    private float _tmp;        //quick ratio calc to see if it's changed
+    private float _currentAspectRatio;        //quick ratio calc to see if it's changed
     /// <summary>
     /// Aspect ratios outside 1.25 to 1.85 are letterboxed or pillarboxed to the nearest limit.
     /// </summary>
@@ -36,13 +36,13 @@ public class FixCameraAspectRatio : MonoBehaviour {
     }
 
     void Update() {
-        _tmp = (float)Screen.width / Screen.height;
+        _currentAspectRatio = (float)Screen.width / Screen.height;
         // Notification happens one frame after the camera rects change, so receivers see the
         // updated cameras.
         if (_toNotify) {
             notifyNGUI();
             _toNotify = false;
-        } else if (_tmp != _screenAspectRatio) { // it changed, recalc
+        } else if (_currentAspectRatio != _screenAspectRatio) { // it changed, recalc
             setAspectRatio();
             _toNotify = true;
         }

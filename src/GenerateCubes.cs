@@ -328,7 +328,7 @@ public class GenerateCubes : MonoBehaviour
 		for(int i = 0; i < RowWidth; ++ i)
 		{
 			// Centres columns on x = 0: width 9 gives x from -4 to 4.
-			int tmpX = i - RowWidth / 2;
+			int x = i - RowWidth / 2;
 			
 			// Reversed patterns read the row right to left so the pattern is mirrored.
 			char currChar = obRow[_patternReversed ? (RowWidth-i-1) : i];
@@ -408,7 +408,7 @@ public class GenerateCubes : MonoBehaviour
 				// first char.
 				if(!currCube.addBoundaries || prevChar != currChar)
 				{
-					generateObject(row, tmpX, currCube.prefab,
+					generateObject(row, x, currCube.prefab,
 						currCube.hasDirection && (currCube.inverted ? !_patternReversed : _patternReversed),
 						currCube.alreadyInPlace || _cubesAlreadyInPlace);
 					

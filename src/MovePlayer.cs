@@ -1004,17 +1004,17 @@ public class MovePlayer : MonoBehaviour
     }
 
     public bool isSpeedIncrement (int segment) {
-        tempBool = false;
+        isIncrement = false;
         if (SpeedIncrementSegments > 0) {
-            tempR = SpeedIncrementSegments;
-            tempC = 0;
-            while (tempR < segment) {
-                tempC++;
-                tempR += tempC + SpeedIncrementSegments;
+            nextIncrementSegment = SpeedIncrementSegments;
+            incrementsSoFar = 0;
+            while (nextIncrementSegment < segment) {
+                incrementsSoFar++;
+                nextIncrementSegment += incrementsSoFar + SpeedIncrementSegments;
             }
-            tempBool = (segment == tempR);
+            isIncrement = (segment == nextIncrementSegment);
         }
-        return tempBool;
+        return isIncrement;
     }
 
     Vector3 _camRotationEulerFirstPerson = new Vector3(10,0,0);
@@ -1161,9 +1161,9 @@ public class MovePlayer : MonoBehaviour
 
     public bool firstPerson;
 	
-	int tempR;
-    int tempC;
-    bool tempBool;
+	int nextIncrementSegment;
+    int incrementsSoFar;
+    bool isIncrement;
 	
     int prevCd, cd; 
     float resumeAt;
